@@ -1,0 +1,9 @@
+namespace AmazonCheck
+{
+    public enum CheckItemType
+    {
+        Non,
+        Modifi,
+        Under
+    }
+}

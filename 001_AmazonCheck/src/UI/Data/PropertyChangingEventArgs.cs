@@ -1,0 +1,5 @@
+namespace AmazonCheck
+{
+	public delegate void PropertyChangingEventHandler(object sender, PropertyChangingEventArgs e);
+
+}

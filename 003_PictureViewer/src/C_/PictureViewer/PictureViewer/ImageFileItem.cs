@@ -1,0 +1,9 @@
+namespace PictureViewer
+{
+    public enum ImageViewItemState
+    {
+        Normal,
+        Error,
+        Loading
+    }
+}
