@@ -7,18 +7,26 @@ using System.ComponentModel;
 using System.Net;
 using System.Threading;
 using System.Reflection;
+using System.Configuration;
 
 namespace AmazonCheck
 {
+    public enum DoubleClickAction
+    {
+        Page,
+        Cart,
+        Copy
+    }
+
     public class AmazonCheckOption : INotifyPropertyChanged
     {
         public const string CurrentVersion = "0.78";
 
-        public const string VersionTextUrl = "http://updates.example/blog/files/Version.txt";
+        public static readonly string VersionTextUrl = ConfigurationManager.AppSettings["VersionTextUrl"] ?? "http://updates.example/blog/files/Version.txt";
 
-        public static readonly string OptionFile = Application.StartupPath + @"\Option.xml";
+        public static readonly string OptionFile = Path.Combine(Application.StartupPath, "Option.xml");
 
-        public static readonly string RequestFile = Application.StartupPath + @"\Request.xml";
+        public static readonly string RequestFile = Path.Combine(Application.StartupPath, "Request.xml");
 
         bool _deleteInfo = false;
         public bool DeleteInfo
@@ -637,7 +645,7 @@ namespace AmazonCheck
                 WebClient client = new WebClient();
                 client.OpenReadCompleted += new OpenReadCompletedEventHandler(OpenReadCompletedEventHandler);
                 client.OpenReadAsync(
-                    new Uri(VersionTextUrl), 
+                    new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory), VersionTextUrl), 
                     new object[] { client, softUpdateChecked, SynchronizationContext.Current});
             }
             catch (Exception err)

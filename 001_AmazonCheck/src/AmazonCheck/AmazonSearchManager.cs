@@ -110,7 +110,7 @@ namespace AmazonCheck
             }
             catch (Exception error)
             {
-                endMessage = error.Message;
+                endMessage = error.GetBaseException().Message;
             }
 
             return endMessage;

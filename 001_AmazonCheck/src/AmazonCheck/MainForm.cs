@@ -1862,6 +1862,8 @@ namespace AmazonCheck
 
         private void MainForm_Load(object sender, EventArgs e)
         {
+            // Monoでは初期化の順序でDataMemberがTable1に解決されないので設定し直す
+            bindingSource_AmazonItem.DataMember = dataTable1.TableName;
             AmazonSearchManager.Instance.AddRequest += new RequestHandler(Instance_AddRequest);
             AmazonSearchManager.Instance.RemoveRequest += new RequestHandler(Instance_RemoveRequest);
             AmazonSearchManager.Instance.BeginRequest += new RequestHandler(Instance_BeginRequest);
@@ -3249,11 +3251,11 @@ namespace AmazonCheck
             }
         }
 
-        private Image _enableJacketImage;
+        private System.Drawing.Image _enableJacketImage;
 
-        private Image _disbleJacketImage;
+        private System.Drawing.Image _disbleJacketImage;
 
-        private void CenterDrowImage(Graphics g, Image image, Rectangle rect)
+        private void CenterDrowImage(Graphics g, System.Drawing.Image image, Rectangle rect)
         {
             float ratio;
             float widthRatio = (float)rect.Width / (float)image.Size.Width;
@@ -3574,7 +3576,7 @@ namespace AmazonCheck
                 {
                     return;
                 }
-                CurrentListItem.RemoveAt(this.bindingSource_AmazonItem.Position);
+                CurrentListItem.RemoveAt(dataTable1.Rows.IndexOf(((DataRowView)bindingSource_AmazonItem.Current).Row));
             }
             else
             {

@@ -1,6 +1,8 @@
 using System;
 
 namespace AmazonCheck {
+    public delegate void SoftUpdateCheckedEventHandler(object sender, SoftUpdateCheckedEventArgs e);
+
     public class SoftUpdateCheckedEventArgs : EventArgs {
         string _version;
 

@@ -218,7 +218,7 @@ namespace AmazonCheck
                     throw new AmazonCheckException("結果取得できませんでした｡");
                 if (response.Cart.Length == 0)
                     throw new AmazonCheckException("結果取得できませんでした｡");
-                Cart cart = response.Cart[0];
+                Amazon.Cart cart = response.Cart[0];
 
                 if (cart.Request.Errors != null)
                     throw new AWSException(cart.Request.Errors[0]);
@@ -253,7 +253,7 @@ namespace AmazonCheck
                     throw new AmazonCheckException("結果取得できませんでした｡");
                 if (response.Cart.Length == 0)
                     throw new AmazonCheckException("結果取得できませんでした｡");
-                Cart cart = response.Cart[0];
+                Amazon.Cart cart = response.Cart[0];
 
                 if (cart.Request.Errors != null)
                     throw new AWSException(cart.Request.Errors[0]);
@@ -283,7 +283,7 @@ namespace AmazonCheck
                     throw new AmazonCheckException("結果取得できませんでした｡");
                 if (response.Cart.Length == 0)
                     throw new AmazonCheckException("結果取得できませんでした｡");
-                Cart cart = response.Cart[0];
+                Amazon.Cart cart = response.Cart[0];
 
                 if (cart.Request.Errors != null)
                     throw new AWSException(cart.Request.Errors[0]);
@@ -341,7 +341,7 @@ namespace AmazonCheck
                     throw new AmazonCheckException("結果取得できませんでした｡");
                 if (response.Cart.Length == 0)
                     throw new AmazonCheckException("結果取得できませんでした｡");
-                Cart cart = response.Cart[0];
+                Amazon.Cart cart = response.Cart[0];
 
                 if (cart.Request.Errors != null)
                     throw new AWSException(cart.Request.Errors[0]);
@@ -416,7 +416,7 @@ namespace AmazonCheck
                     throw new AmazonCheckException("結果取得できませんでした｡");
                 if (response.Cart.Length == 0)
                     throw new AmazonCheckException("結果取得できませんでした｡");
-                Cart cart = response.Cart[0];
+                Amazon.Cart cart = response.Cart[0];
 
                 if (cart.Request.Errors != null)
                     throw new AWSException(cart.Request.Errors[0]);

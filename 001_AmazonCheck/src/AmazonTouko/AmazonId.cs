@@ -3,6 +3,16 @@ using System.Collections.Generic;
 
 namespace AmazonCheck
 {
+    public enum AmazonIdType
+    {
+        Asin,
+        OfferListingId,
+        CartItemId,
+        SellerId,
+        MerchantId,
+        ExchangeId
+    }
+
     public class AmazonId
     {
         private Dictionary<AmazonIdType, string> _IdList = new Dictionary<AmazonIdType, string>();

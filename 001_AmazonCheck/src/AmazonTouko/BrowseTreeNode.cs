@@ -108,6 +108,7 @@ namespace AmazonCheck
             _rootNode = Create("すべての商品", "", "Blended", true, false);
             _rootNode.Nodes.Add(Create("ASIN", "", "ASIN", true, false));
             _rootNode.Nodes.Add(Create("ISBN", "", "ISBN", true, false));
+            _rootNode.Nodes.Add(Create("EAN", "", "EAN", true, false));
             // 和書
             _rootNode.Nodes.Add(Create("和書","465392", "Books", false, false));
             // 洋書

@@ -167,7 +167,7 @@ namespace AmazonCheck
 
 
         #region 演算子操作
-        public static explicit operator TreeNode(ItemBase inRequest)
+        public static implicit operator TreeNode(ItemBase inRequest)
         {
             return inRequest.TreeNode;
         }

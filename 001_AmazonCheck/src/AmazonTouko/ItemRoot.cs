@@ -116,6 +116,8 @@ namespace AmazonCheck
 
     }
 
+    public delegate void NewReleasEventHandler(object sender, NewReleasEventArgs e);
+
     public class NewReleasEventArgs : EventArgs
     {
         private AmazonItemBase _item;

@@ -5,6 +5,17 @@ using System.Xml;
 
 namespace AmazonCheck
 {
+    /// <summary>
+    /// 新作チェックの設定(Noneはオプションに従う未設定の値で、メニューのDefaultと同じ0)
+    /// </summary>
+    public enum UpdateCheckFlag
+    {
+        None = 0,
+        Default = 0,
+        Enable = 1,
+        Disable = 2
+    }
+
     public class RequestItem : GoodsFolderBase
     {
         public RequestItem()

@@ -411,6 +411,11 @@ namespace AmazonCheck
         }
         #endregion
     }
+    public delegate void RequestHandler(object sender, RequestQueueEventArgs e);
+    public delegate void EndRequestHandler(object sender, RequestQueueEndEventArgs e);
+    public delegate void AllEndRequestHandler(object sender);
+    public delegate void RequestExceptionHandler(Exception error, object key);
+
     public class RequestQueueEventArgs : EventArgs
     {
         public Object Key;

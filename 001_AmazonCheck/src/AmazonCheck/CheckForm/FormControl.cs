@@ -2,6 +2,12 @@ using System.Windows.Forms;
 
 namespace AmazonCheck
 {
+    public interface FormControl
+    {
+        event System.EventHandler FormValueChanged;
+        event System.EventHandler FormEnter;
+    }
+
     public class FormNumericUpDown : NumericUpDown, FormControl
     {
         public FormNumericUpDown()

@@ -3,6 +3,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace AmazonCheck {
+public interface IAmazonItemView {
+		BindingList<AmazonItemBase> AmazonItemList { get; }
+		int Count { get; }
+		void Update();
+		void CancelUpdate();
+		void Add(AmazonId id);
+		void Insert(int index, AmazonId id);
+		void Remove(AmazonId id);
+		void RemoveAt(int index);
+		void Move(int srcIndex, int dstIndex);
+		void Clear();
+	}
 public class AmazonItemView : IAmazonItemView {
 		private BindingList<AmazonItemBase> _amazonItemList = new BindingList<AmazonItemBase>();
 		public BindingList<AmazonItemBase> AmazonItemList { get { return _amazonItemList; } }

@@ -289,6 +289,7 @@ namespace AmazonCheck {
 						}
 						if( isHit ) {
 							breakFlag = true;
+							break;
 						} else {
 							if( !newArrivals.Contains( amazonItem ) ) {
 								newArrivals.Add( amazonItem );

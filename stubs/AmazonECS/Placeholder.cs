@@ -1,1 +1,0 @@
-namespace AmazonCheck.Amazon { }

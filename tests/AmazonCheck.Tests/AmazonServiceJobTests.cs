@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using Xunit;
+
+// AmazonSearchManager.Instance is one per process: a test class that sets its SynchronizingObject (as TaskForm does)
+// while another one's requests are under way sends those requests' callbacks to the wrong thread, where they may
+// wait forever and stop the manager's queue for every later test. So test classes run one after the other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace AmazonCheck.Tests
+{
+    // The program's jobs that talk to the Amazon E-Commerce Service, through its own classes (SearchItemProperty,
+    // RemoteCartManager, AmazonSearchManager's request queue), with the stand-in service of stubs/AmazonECS behind.
+    // Results come back as in the program, through AmazonSearchManager.SynchronizingObject to the thread that asked
+    // (here the test thread, which stands for the UI thread).
+    public class AmazonServiceJobTests
+    {
+        // Search: a category (和書 > 文学・評論 > 小説) sorted by release date; its 11 books take two pages of 10.
+        [Fact]
+        public void SearchFillsTheListAcrossTwoPages()
+        {
+            SearchItemProperty search = new SearchItemProperty();
+            search.BrowseTreeNode = BrowseTreeNode.Create("小説", "467254", "Books");
+            search.RequestData["Sort"] = "daterank";
+
+            List<string> messages = RunRequests(search, () => search.Update());
+
+            Assert.Equal(2, messages.Count);
+            Assert.Equal(11, search.Count);
+            Assert.Equal(11, search.AmazonItemList.Select(i => i.Asin).Distinct().Count());
+            Assert.Equal("蜘蛛の糸・杜子春", search.AmazonItemList[0].Title);
+            Assert.Equal("吾輩は猫である", search.AmazonItemList[10].Title);
+            List<string> dates = search.AmazonItemList.Select(i => i.PublicationDate).ToList();
+            Assert.Equal(dates.OrderByDescending(d => d, StringComparer.Ordinal), dates);
+            Assert.Contains("11個", messages[1]);
+            Assert.True(search.CanUpdateCheck);
+        }
+
+        // Search with no match: the list is emptied and the request counts as searched (LastUpdate).
+        [Fact]
+        public void SearchWithoutMatchEmptiesTheList()
+        {
+            SearchItemProperty search = new SearchItemProperty();
+            search.BrowseTreeNode = BrowseTreeNode.Create("和書", "465392", "Books");
+            search.RequestData["Author"] = "夏目漱石";
+            RunRequests(search, () => search.Update());
+            Assert.Equal(3, search.Count);
+
+            search.RequestData["Keywords"] = "存在しない書名";
+            DateTime before = DateTime.Now;
+            List<string> messages = RunRequests(search, () => search.Update());
+
+            Assert.Single(messages);
+            Assert.False(string.IsNullOrEmpty(messages[0]));
+            Assert.Equal(0, search.Count);
+            Assert.True(search.LastUpdate >= before);
+        }
+
+        // ISBN category: a 13-digit ISBN (with hyphens) is turned into the 10-digit one and its book looked up.
+        [Fact]
+        public void Isbn13RequestFindsItsBook()
+        {
+            SearchItemProperty search = IsbnSearch("978-4-87311-305-0");
+
+            Assert.Equal(1, search.Count);
+            AmazonItemBase book = search.AmazonItemList[0];
+            Assert.Equal("4873113059", book.Asin);
+            Assert.Equal("はじめてのC#プログラミング", book.Title);
+            Assert.Equal("山本太郎", book.Creater);
+            Assert.Equal(2940, book.Price);
+            Assert.Equal("Amazon.co.jp", book.SellerName);
+            Assert.False(string.IsNullOrEmpty(book.OfferListingId));
+            Assert.StartsWith("ISBN : はじめてのC#", search.CreateRequestName("新規リクエスト"));
+        }
+
+        // Cart: the first item creates the remote cart, a second one is added to it, the first again raises its quantity.
+        [Fact]
+        public void ItemsAddedToTheCartCreateThenAddToIt()
+        {
+            AmazonItemBase first = IsbnSearch("9784873113050").AmazonItemList[0];
+            AmazonItemBase second = IsbnSearch("9784101010021").AmazonItemList[0];
+            RemoteCartManager cart = new RemoteCartManager();
+
+            RunRequests(cart, () => cart.Add(first.Id));
+            Assert.True(cart.IsSync);
+            Assert.False(string.IsNullOrEmpty(cart.CartId));
+            Assert.False(string.IsNullOrEmpty(cart.HMAC));
+            string cartId = cart.CartId;
+            Assert.Equal(new[] { "4873113059" }, cart.AmazonItemList.Select(i => i.Asin));
+            Assert.Equal("￥ 2,940", cart.Price);
+
+            List<string> messages = RunRequests(cart, () => cart.Add(second.Id));
+            Assert.Equal(cartId, cart.CartId);
+            Assert.Equal(new[] { "4873113059", "4101010021" }, cart.AmazonItemList.Select(i => i.Asin));
+            Assert.Equal("こころ", cart.AmazonItemList[1].Title);
+            Assert.Equal("Amazon.co.jp", cart.AmazonItemList[1].SellerName);
+            Assert.Equal(480, cart.AmazonItemList[1].SellingPrice);
+            Assert.Equal("￥ 3,420", cart.Price);
+            Assert.Contains("こころ", messages.Last());
+            Assert.Contains(cartId, cart.PurchaseURL);
+
+            RunRequests(cart, () => cart.Add(first.Id));
+            Assert.Equal(cartId, cart.CartId);
+            Assert.Equal(2, cart.AmazonItemList.Count(i => i.Asin == "4873113059"));
+            Assert.Equal("￥ 6,360", cart.Price);
+        }
+
+        static SearchItemProperty IsbnSearch(string isbn)
+        {
+            SearchItemProperty search = new SearchItemProperty();
+            search.BrowseTreeNode = BrowseTreeNode.Create("ISBN", "", "ISBN");
+            search.RequestData["ISBN"] = isbn;
+            RunRequests(search, () => search.Update());
+            return search;
+        }
+
+        /// <summary>
+        /// Starts requests with the test thread standing for the program's UI thread (AmazonSearchManager's
+        /// SynchronizingObject, as TaskForm sets it), runs the callbacks sent to it until the manager has ended
+        /// every request of key, and returns the end messages.
+        /// </summary>
+        static List<string> RunRequests(object key, Action start)
+        {
+            AmazonSearchManager manager = AmazonSearchManager.Instance;
+            SynchronizationContext synchronizingObject = manager.SynchronizingObject;
+            TestThreadContext context = new TestThreadContext();
+            List<string> messages = new List<string>();
+            bool done = false;
+            EndRequestHandler endRequest = (sender, e) =>
+            {
+                if (e.Key == key)
+                {
+                    messages.Add(e.Return as string);
+                    done = !manager.ContainsRequestQueue(key);
+                }
+            };
+            manager.SynchronizingObject = context;
+            manager.EndRequest += endRequest;
+            try
+            {
+                start();
+                Assert.True(context.RunUntil(() => done, TimeSpan.FromSeconds(60)), "the requests did not end");
+            }
+            finally
+            {
+                manager.EndRequest -= endRequest;
+                manager.SynchronizingObject = synchronizingObject;
+            }
+            return messages;
+        }
+
+        /// <summary>
+        /// A synchronization context whose Send runs the callback on the thread that made it, while that thread is in
+        /// RunUntil (Mono's WindowsFormsSynchronizationContext sends to the first thread that made a control, which
+        /// other tests may have ended). Once RunUntil has returned, Send fails as on a closed window.
+        /// </summary>
+        sealed class TestThreadContext : SynchronizationContext
+        {
+            readonly Thread _owner = Thread.CurrentThread;
+            readonly Queue<Action> _callbacks = new Queue<Action>();
+            bool _closed;
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                if (Thread.CurrentThread == _owner)
+                {
+                    d(state);
+                    return;
+                }
+                Exception error = null;
+                using (ManualResetEvent ran = new ManualResetEvent(false))
+                {
+                    lock (_callbacks)
+                    {
+                        if (_closed)
+                        {
+                            throw new InvalidOperationException("the test thread runs no more callbacks");
+                        }
+                        _callbacks.Enqueue(() =>
+                        {
+                            try
+                            {
+                                d(state);
+                            }
+                            catch (Exception e)
+                            {
+                                error = e;
+                            }
+                            finally
+                            {
+                                ran.Set();
+                            }
+                        });
+                        Monitor.PulseAll(_callbacks);
+                    }
+                    ran.WaitOne();
+                }
+                if (error != null)
+                {
+                    ExceptionDispatchInfo.Capture(error).Throw();
+                }
+            }
+
+            public bool RunUntil(Func<bool> done, TimeSpan timeout)
+            {
+                DateTime limit = DateTime.Now + timeout;
+                while (!done() && DateTime.Now < limit)
+                {
+                    Action callback = null;
+                    lock (_callbacks)
+                    {
+                        if (_callbacks.Count == 0)
+                        {
+                            Monitor.Wait(_callbacks, 50);
+                        }
+                        else
+                        {
+                            callback = _callbacks.Dequeue();
+                        }
+                    }
+                    if (callback != null)
+                    {
+                        callback();
+                    }
+                }
+                lock (_callbacks)
+                {
+                    _closed = true;
+                }
+                while (_callbacks.Count > 0)
+                {
+                    _callbacks.Dequeue()();
+                }
+                return done();
+            }
+        }
+    }
+}
