@@ -645,7 +645,7 @@ namespace AmazonCheck
                 WebClient client = new WebClient();
                 client.OpenReadCompleted += new OpenReadCompletedEventHandler(OpenReadCompletedEventHandler);
                 client.OpenReadAsync(
-                    new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory), VersionTextUrl), 
+                    new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + "/"), VersionTextUrl), 
                     new object[] { client, softUpdateChecked, SynchronizationContext.Current});
             }
             catch (Exception err)

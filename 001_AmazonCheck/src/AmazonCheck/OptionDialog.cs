@@ -491,64 +491,22 @@ namespace AmazonCheck
         /// </summary>
         private void button_OK_Click(object sender, EventArgs e)
         {
-            if (_option.MainForm != checkBox_MainForm.Checked)
-            {
-                _option.MainForm = checkBox_MainForm.Checked;
-            }
-            if (_option.UpdateCheck != checkBox_UpdateCheck.Checked)
-            {
-                _option.UpdateCheck = checkBox_UpdateCheck.Checked;
-            }
-            if (_option.AdultFilter != checkBox_AdultFilter.Checked)
-            {
-                _option.AdultFilter = checkBox_AdultFilter.Checked;
-            }
-            if (_option.DeleteInfo != checkBox_DeleteInfo.Checked)
-            {
-                _option.DeleteInfo = checkBox_DeleteInfo.Checked;
-            }
-            if (_option.DeleteGroupInfo != checkBox_DeleteGroupInfo.Checked)
-            {
-                _option.DeleteGroupInfo = checkBox_DeleteGroupInfo.Checked;
-            }
-            if (_option.DoubleClickGroupUpdate != checkBox_DoubleClickGroupUpdate.Checked)
-            {
-                _option.DoubleClickGroupUpdate = checkBox_DoubleClickGroupUpdate.Checked;
-            }
-            if (_option.FirstAutoSelect != checkBox_FirstAutoSelect.Checked)
-            {
-                _option.FirstAutoSelect = checkBox_FirstAutoSelect.Checked;
-            }
+            _option.MainForm = checkBox_MainForm.Checked;
+            _option.UpdateCheck = checkBox_UpdateCheck.Checked;
+            _option.AdultFilter = checkBox_AdultFilter.Checked;
+            _option.DeleteInfo = checkBox_DeleteInfo.Checked;
+            _option.DeleteGroupInfo = checkBox_DeleteGroupInfo.Checked;
+            _option.DoubleClickGroupUpdate = checkBox_DoubleClickGroupUpdate.Checked;
+            _option.FirstAutoSelect = checkBox_FirstAutoSelect.Checked;
 
-            if (_option.MaxSearchCount != (int)numericUpDown_MaxSearchCount.Value)
-            {
-                _option.MaxSearchCount = (int)numericUpDown_MaxSearchCount.Value;
-            }
-            if (_option.MaxSearchReviewCount != (int)numericUpDown_MaxSearchReviewCount.Value)
-            {
-                _option.MaxSearchReviewCount = (int)numericUpDown_MaxSearchReviewCount.Value;
-            }
-            if (_option.MaxSearchMarketCount != (int)numericUpDown_MaxSearchMarketCount.Value)
-            {
-                _option.MaxSearchMarketCount = (int)numericUpDown_MaxSearchMarketCount.Value;
-            }
-            if (_option.DoubleClickAction != Actions[comboBox_DoubleClickAction.SelectedIndex])
-            {
-                _option.DoubleClickAction = Actions[comboBox_DoubleClickAction.SelectedIndex];
-            }
-            if (_option.DoubleClickMarketAction != Actions[comboBox_DoubleClickMarketAction.SelectedIndex])
-            {
-                _option.DoubleClickMarketAction = Actions[comboBox_DoubleClickMarketAction.SelectedIndex];
-            }
+            _option.MaxSearchCount = (int)numericUpDown_MaxSearchCount.Value;
+            _option.MaxSearchReviewCount = (int)numericUpDown_MaxSearchReviewCount.Value;
+            _option.MaxSearchMarketCount = (int)numericUpDown_MaxSearchMarketCount.Value;
+            _option.DoubleClickAction = Actions[comboBox_DoubleClickAction.SelectedIndex];
+            _option.DoubleClickMarketAction = Actions[comboBox_DoubleClickMarketAction.SelectedIndex];
 
-            if (_option.UpdateEnable != checkBox_UpdateEnable.Checked)
-            {
-                _option.UpdateEnable = checkBox_UpdateEnable.Checked;
-            }
-            if (_option.DefaultUpdateEnable != checkBox_DefaultUpdateEnable.Checked)
-            {
-                _option.DefaultUpdateEnable = checkBox_DefaultUpdateEnable.Checked;
-            }
+            _option.UpdateEnable = checkBox_UpdateEnable.Checked;
+            _option.DefaultUpdateEnable = checkBox_DefaultUpdateEnable.Checked;
             // 時間･秒の表示を変えたときだけ書き込む(割り切れない値を丸めて上書きしない)
             if (_option.UpdateInterval / HourMilliseconds != (int)numericUpDown_UpdateInterval.Value)
             {
