@@ -152,7 +152,7 @@ namespace AmazonCheck
             this.dataGridView_Data.Name = "dataGridView_Data";
             this.dataGridView_Data.ReadOnly = true;
             this.dataGridView_Data.RowHeadersVisible = false;
-            this.dataGridView_Data.RowTemplate.Height = 17;
+            this.dataGridView_Data.RowTemplate.Height = 21;
             this.dataGridView_Data.Size = new System.Drawing.Size(214, 279);
             this.dataGridView_Data.TabIndex = 1;
             this.dataGridView_Data.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView_CellMouseDown);
@@ -220,7 +220,7 @@ namespace AmazonCheck
             this.dataGridView_Review.Name = "dataGridView_Review";
             this.dataGridView_Review.ReadOnly = true;
             this.dataGridView_Review.RowHeadersVisible = false;
-            this.dataGridView_Review.RowTemplate.Height = 17;
+            this.dataGridView_Review.RowTemplate.Height = 21;
             this.dataGridView_Review.Size = new System.Drawing.Size(214, 124);
             this.dataGridView_Review.TabIndex = 2;
             this.dataGridView_Review.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView_ColumnHeaderMouseClick);
@@ -338,7 +338,7 @@ namespace AmazonCheck
             this.dataGridView_Market.Name = "dataGridView_Market";
             this.dataGridView_Market.ReadOnly = true;
             this.dataGridView_Market.RowHeadersVisible = false;
-            this.dataGridView_Market.RowTemplate.Height = 17;
+            this.dataGridView_Market.RowTemplate.Height = 21;
             this.dataGridView_Market.Size = new System.Drawing.Size(220, 125);
             this.dataGridView_Market.TabIndex = 1;
             this.dataGridView_Market.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView_CellMouseDown);

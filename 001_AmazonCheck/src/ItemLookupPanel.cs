@@ -1184,7 +1184,7 @@ namespace AmazonCheck
                 return;
             }
 
-            System.Diagnostics.Process.Start(i.GlancePage);
+            Program.OpenPage(i.GlancePage);
         }
 
         private void Market_Cart()

@@ -1297,7 +1297,7 @@ namespace AmazonCheck
             dataGridViewCellStyle3.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             this.dataGridView1.RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
             this.dataGridView1.RowHeadersVisible = false;
-            this.dataGridView1.RowTemplate.Height = 17;
+            this.dataGridView1.RowTemplate.Height = 21;
             this.dataGridView1.Size = new System.Drawing.Size(333, 207);
             this.dataGridView1.TabIndex = 0;
             this.dataGridView1.DragOver += new System.Windows.Forms.DragEventHandler(this.dataGridView1_DragOver);
@@ -1718,7 +1718,7 @@ namespace AmazonCheck
                 }
                 foreach (DataGridViewRow iRow in this.dataGridView1.Rows)
                 {
-                    iRow.Height = 17;
+                    iRow.Height = 21;
                 }
                 Column_Image.Width = 17;
                 CurrentList = value.AmazonItemList;
@@ -1811,7 +1811,7 @@ namespace AmazonCheck
                     case 0:
                         foreach (DataGridViewRow iRow in this.dataGridView1.Rows)
                         {
-                            iRow.Height = 17;
+                            iRow.Height = 21;
                         }
                         Column_Image.Width = 17;
                         toolStripButton_DataGridListView.Checked = true;
@@ -1864,6 +1864,9 @@ namespace AmazonCheck
         {
             // Monoでは初期化の順序でDataMemberがTable1に解決されないので設定し直す
             bindingSource_AmazonItem.DataMember = dataTable1.TableName;
+            // 列もDataPropertyNameで結び付け直させる
+            dataGridView1.DataSource = null;
+            dataGridView1.DataSource = bindingSource_AmazonItem;
             AmazonSearchManager.Instance.AddRequest += new RequestHandler(Instance_AddRequest);
             AmazonSearchManager.Instance.RemoveRequest += new RequestHandler(Instance_RemoveRequest);
             AmazonSearchManager.Instance.BeginRequest += new RequestHandler(Instance_BeginRequest);
@@ -2319,12 +2322,12 @@ namespace AmazonCheck
 
         private void toolStripButton_Amazon_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.amazon.co.jp");
+            Program.OpenPage("http://www.amazon.co.jp");
         }
 
         private void toolStripButton_Help_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://help.example/blog/2006/12/amazoncheck.html");
+            Program.OpenPage("http://help.example/blog/2006/12/amazoncheck.html");
         }
         
         private void toolStripButton_Panel1Visible_Click(object sender, EventArgs e)
@@ -3530,7 +3533,7 @@ namespace AmazonCheck
             {
                 return;
             }
-            System.Diagnostics.Process.Start(item.DetailPageURL);
+            Program.OpenPage(item.DetailPageURL);
         }
 
         private void ListItem_Cart()
@@ -3807,6 +3810,8 @@ namespace AmazonCheck
                 case ListChangedType.ItemAdded:
                 case ListChangedType.ItemDeleted:
                     dragbleTreeView1.Invalidate();
+                    // Monoでは先頭の追加や削除でCurrentItemChangedが来ない
+                    SetControlState_CurrentAmazonItem();
                     break;
             }
         }

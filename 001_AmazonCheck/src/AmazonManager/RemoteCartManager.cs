@@ -486,7 +486,7 @@ namespace AmazonCheck
                         {
                             if (!String.IsNullOrEmpty(PurchaseURL))
                             {
-                                System.Diagnostics.Process.Start(PurchaseURL);
+                                Program.OpenPage(PurchaseURL);
                                 if(IsPurchaseReset)
                                     Init();
                                 else
