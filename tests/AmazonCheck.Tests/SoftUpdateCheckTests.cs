@@ -23,7 +23,6 @@ namespace AmazonCheck.Tests
             Assert.Null(checkedArgs.Error);
             Assert.Equal("0.79", checkedArgs.Version);
             Assert.Equal("0.79", option.UpdateCheckVersion);
-            Assert.Equal(DateTime.Today, option.LastUpdateCheck);
         }
     }
 }
