@@ -46,6 +46,16 @@ namespace DragbleTreeView
                 this.SelectedNode = e.Node;
             }
         }
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // Monoでは右クリックのメニューがNodeMouseClickより先に開くので、押した時点で選択する
+            TreeNode node = this.GetNodeAt(e.Location);
+            if ((e.Button & System.Windows.Forms.MouseButtons.Right) > 0 && node != null)
+            {
+                this.SelectedNode = node;
+            }
+            base.OnMouseDown(e);
+        }
         private void DragbleTreeView_ItemDrag(object sender, ItemDragEventArgs e)
         {
             TreeNode node = (TreeNode)e.Item;

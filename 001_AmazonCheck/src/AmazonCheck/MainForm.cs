@@ -3810,6 +3810,11 @@ namespace AmazonCheck
                 case ListChangedType.ItemAdded:
                 case ListChangedType.ItemDeleted:
                     dragbleTreeView1.Invalidate();
+                    // Monoのグリッドは行を消す前に次の行へ移り、その消す前の行番号を位置にするので、今の行に合わせ直す
+                    if (e.ListChangedType == ListChangedType.ItemDeleted && dataGridView1.CurrentRow != null)
+                    {
+                        bindingSource_AmazonItem.Position = dataGridView1.CurrentRow.Index;
+                    }
                     // Monoでは先頭の追加や削除でCurrentItemChangedが来ない
                     SetControlState_CurrentAmazonItem();
                     break;
