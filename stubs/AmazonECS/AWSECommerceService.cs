@@ -1,6 +1,7 @@
 // A stand-in for the Amazon E-Commerce Service SOAP proxy and server, which cannot be had here.
 // This file: the service. It answers from Catalogue.xml (browse nodes and items with their offers and
-// reviews), which lies beside this assembly, and keeps carts in memory for the life of the process.
+// reviews), which lies beside this assembly, and keeps carts in Carts.xml beside it (the program folder): the file is
+// read for each cart operation and written after it, so a saved cart answers in a later process as it did before.
 
 using System;
 using System.Collections.Generic;
@@ -9,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -35,7 +37,6 @@ namespace AmazonCheck.Amazon
         private static Catalogue _catalogue;
 
         private static readonly object CartLock = new object();
-        private static readonly Dictionary<string, CartState> Carts = new Dictionary<string, CartState>();
         private static readonly Random CartRandom = new Random();
         private static readonly byte[] HmacKey = Guid.NewGuid().ToByteArray();
         private static int _lastCartItemNumber;
@@ -533,7 +534,7 @@ namespace AmazonCheck.Amazon
 
         private Cart CreateCart(CartCreateRequest request, string associateTag)
         {
-            lock (CartLock)
+            return UseCarts(carts =>
             {
                 CartState cart = new CartState();
                 List<ErrorsError> errors = new List<ErrorsError>();
@@ -550,14 +551,14 @@ namespace AmazonCheck.Amazon
                 {
                     cart.CartId = string.Format("376-{0:D7}-{1:D7}", CartRandom.Next(10000000), CartRandom.Next(10000000));
                 }
-                while (Carts.ContainsKey(cart.CartId));
+                while (carts.ContainsKey(cart.CartId));
                 using (HMACSHA1 hmac = new HMACSHA1(HmacKey))
                 {
                     cart.HMAC = Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(cart.CartId)));
                 }
-                Carts.Add(cart.CartId, cart);
+                carts.Add(cart.CartId, cart);
                 return MakeCart(cart, associateTag);
-            }
+            });
         }
 
         /// <summary>
@@ -565,10 +566,10 @@ namespace AmazonCheck.Amazon
         /// </summary>
         private Cart ChangeCart(string cartId, string hmac, string associateTag, Action<CartState, List<ErrorsError>> change)
         {
-            lock (CartLock)
+            return UseCarts(carts =>
             {
                 CartState cart;
-                if (cartId == null || !Carts.TryGetValue(cartId, out cart) || cart.HMAC != hmac)
+                if (cartId == null || !carts.TryGetValue(cartId, out cart) || cart.HMAC != hmac)
                 {
                     return CartError(Error("AWS.ECommerceService.CartInfoMismatch",
                         "Your request contains an invalid AssociateTag, CartId and HMAC combination. Please verify the CartId and HMAC and retry."));
@@ -580,7 +581,92 @@ namespace AmazonCheck.Amazon
                     return CartError(errors.ToArray());
                 }
                 return MakeCart(cart, associateTag);
+            });
+        }
+
+        /// <summary>
+        /// Runs a cart operation on the carts of Carts.xml, kept open (and so locked against other processes) until the
+        /// carts are written back.
+        /// </summary>
+        private static Cart UseCarts(Func<Dictionary<string, CartState>, Cart> operation)
+        {
+            lock (CartLock)
+            {
+                string path = Path.Combine(LoadCatalogue().Folder, "Carts.xml");
+                using (FileStream file = OpenCartFile(path))
+                {
+                    Dictionary<string, CartState> carts = ReadCarts(file);
+                    Cart answer = operation(carts);
+                    file.SetLength(0);
+                    using (XmlWriter writer = XmlWriter.Create(file, new XmlWriterSettings { Indent = true }))
+                    {
+                        writer.WriteStartElement("Carts");
+                        writer.WriteAttributeString("LastCartItemNumber", _lastCartItemNumber.ToString());
+                        foreach (CartState cart in carts.Values)
+                        {
+                            writer.WriteStartElement("Cart");
+                            writer.WriteAttributeString("CartId", cart.CartId);
+                            writer.WriteAttributeString("HMAC", cart.HMAC);
+                            foreach (CartLine line in cart.Lines)
+                            {
+                                writer.WriteStartElement("Line");
+                                writer.WriteAttributeString("CartItemId", line.CartItemId);
+                                writer.WriteAttributeString("OfferListingId", line.Listing.OfferListingId);
+                                writer.WriteAttributeString("Quantity", line.Quantity.ToString());
+                                writer.WriteEndElement();
+                            }
+                            writer.WriteEndElement();
+                        }
+                        writer.WriteEndElement();
+                    }
+                    return answer;
+                }
             }
+        }
+
+        private static FileStream OpenCartFile(string path)
+        {
+            for (int tries = 1; ; tries++)
+            {
+                try
+                {
+                    return new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                }
+                catch (IOException) when (tries < 100)
+                {
+                    // another process (or application domain) has the carts open
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
+        private static Dictionary<string, CartState> ReadCarts(FileStream file)
+        {
+            Dictionary<string, CartState> carts = new Dictionary<string, CartState>();
+            if (file.Length == 0)
+            {
+                return carts;
+            }
+            Catalogue catalogue = LoadCatalogue();
+            XmlDocument document = new XmlDocument();
+            document.Load(file);
+            _lastCartItemNumber = int.Parse(document.DocumentElement.GetAttribute("LastCartItemNumber"));
+            foreach (XmlElement element in document.SelectNodes("/Carts/Cart"))
+            {
+                CartState cart = new CartState();
+                cart.CartId = element.GetAttribute("CartId");
+                cart.HMAC = element.GetAttribute("HMAC");
+                foreach (XmlElement lineElement in element.SelectNodes("Line"))
+                {
+                    CartLine line = new CartLine();
+                    line.CartItemId = lineElement.GetAttribute("CartItemId");
+                    line.Listing = catalogue.Listings[lineElement.GetAttribute("OfferListingId")];
+                    line.Quantity = int.Parse(lineElement.GetAttribute("Quantity"));
+                    cart.Lines.Add(line);
+                }
+                carts.Add(cart.CartId, cart);
+            }
+            return carts;
         }
 
         /// <summary>
@@ -943,6 +1029,7 @@ namespace AmazonCheck.Amazon
                         Listing listing = new Listing();
                         listing.Item = item;
                         listing.Offer = offer;
+                        listing.OfferListingId = offerListing.OfferListingId;
                         Listings.Add(offerListing.OfferListingId, listing);
                     }
                 }
@@ -980,6 +1067,7 @@ namespace AmazonCheck.Amazon
         {
             public Item Item;
             public Offer Offer;
+            public string OfferListingId;
         }
 
         #endregion

@@ -13,7 +13,7 @@ namespace AmazonCheck.Tests
     public class KeepStateTests
     {
         // A searched request with its conditions and update-check flag, a goods folder with an ignored item, a sub-cart
-        // and the main cart's remote ids, in a group: all come back.
+        // and the main cart's remote ids, in a group: all come back, and the main cart gets its items back through CartGet.
         [Fact]
         public void RequestTreeComesBackAfterSaveAndLoad()
         {
@@ -38,7 +38,7 @@ namespace AmazonCheck.Tests
             folder.View.Add(search.AmazonItemList[0].Id);
             folder.View.AmazonItemList[1].Ignore = true;
             RemoteCartManager mainCart = root.Cart.RemoteCartManager;
-            ServiceRequests.Run(() => mainCart.Add(search.AmazonItemList[1].Id), mainCart);
+            ServiceRequests.Run(() => { mainCart.Add(search.AmazonItemList[1].Id); mainCart.Add(search.AmazonItemList[1].Id); }, mainCart);
             Assert.False(string.IsNullOrEmpty(root.Cart.HMAC));
 
             string path = Path.Combine(Path.GetTempPath(), "AmazonCheckTests_Request.xml");
@@ -104,7 +104,10 @@ namespace AmazonCheck.Tests
         static void LoadRequestFile()
         {
             AppDomain program = AppDomain.CurrentDomain;
-            program.SetData("tree", Describe(ItemBase.Load((string)program.GetData("path"))));
+            ItemRoot root = ItemBase.Load((string)program.GetData("path"));
+            RemoteCartManager mainCart = root.Cart.RemoteCartManager;
+            ServiceRequests.Run(() => mainCart.Sync(false), mainCart);
+            program.SetData("tree", Describe(root));
         }
 
         static string Describe(ItemBase node)
@@ -121,9 +124,9 @@ namespace AmazonCheck.Tests
             Cart cart = node as Cart;
             if (cart != null)
             {
-                text.AppendFormat(" {0} {1} {2} {3}", cart.IsMainCart, cart.CartId, cart.HMAC, cart.PurchaseURL);
+                text.AppendFormat(" {0} {1} {2} {3} {4}", cart.IsMainCart, cart.CartId, cart.HMAC, cart.PurchaseURL, cart.Price);
             }
-            else if (node.View != null)
+            if (node.View != null)
             {
                 text.Append(" [" + string.Join(",", node.View.AmazonItemList.Select(i => (i.Ignore ? "!" : "") + i.Title)) + "]");
             }
