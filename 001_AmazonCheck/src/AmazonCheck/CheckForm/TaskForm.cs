@@ -100,6 +100,8 @@ namespace AmazonCheck
                     return;
                 }
             }
+            // MonoのNotifyIconはcomponentsに入らず破棄されないので、ここで破棄する(終了時のファイナライザで固まる)
+            notifyIcon1.Dispose();
         }
 
         void TaskForm_Tick(object sender, EventArgs e)
