@@ -57,7 +57,8 @@ namespace AmazonCheck.Tests
             Assert.True(search.LastUpdate >= before);
         }
 
-        // ISBN category: a 13-digit ISBN (with hyphens) is turned into the 10-digit one and its book looked up.
+        // ISBN category: a 13-digit ISBN (with hyphens) is turned into the 10-digit one and its book looked up;
+        // a 979 one has no 10-digit form and finds no other book.
         [Fact]
         public void Isbn13RequestFindsItsBook()
         {
@@ -72,6 +73,7 @@ namespace AmazonCheck.Tests
             Assert.Equal("Amazon.co.jp", book.SellerName);
             Assert.False(string.IsNullOrEmpty(book.OfferListingId));
             Assert.StartsWith("ISBN : はじめてのC#", search.CreateRequestName("新規リクエスト"));
+            Assert.Equal(0, IsbnSearch("979-4-10-101001-3").Count);
         }
 
         // Cart: the first item creates the remote cart, a second one is added to it, the first again raises its quantity.

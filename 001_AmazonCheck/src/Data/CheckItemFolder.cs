@@ -34,7 +34,7 @@ namespace AmazonCheck
 			_amazonItemView.CancelUpdate();
 		}
 
-		public override bool Schedule(System.TimeSpan span, bool defCheck)
+		public override bool AutoUpdateCheck(NewReleaseFolder newReleaseFolder, System.TimeSpan span, bool defCheck)
 		{
 			bool queued = false;
 

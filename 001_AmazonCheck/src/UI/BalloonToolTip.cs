@@ -205,7 +205,7 @@ namespace AmazonCheck
 					IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(_toolInfo));
 					try
 					{
-						Marshal.StructureToPtr(_toolInfo, lParam, true);
+						Marshal.StructureToPtr(_toolInfo, lParam, false);
 						NativeMethods.SendMessage(_balloonWindow.Handle, WM_TRACKACTIVATE, _active ? -1 : 0, lParam);
 					}
 					finally
@@ -379,7 +379,7 @@ namespace AmazonCheck
 				IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(toolInfo));
 				try
 				{
-					Marshal.StructureToPtr(toolInfo, lParam, true);
+					Marshal.StructureToPtr(toolInfo, lParam, false);
 					NativeMethods.SendMessage(_balloonWindow.Handle, message, 0, lParam);
 					_toolInfo = (TOOLINFO)Marshal.PtrToStructure(lParam, typeof(TOOLINFO));
 				}

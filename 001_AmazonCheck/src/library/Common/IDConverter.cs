@@ -3,11 +3,11 @@ namespace AmazonCheck
     public static class IDConverter
     {
         /// <summary>
-        /// ISBN-13(978～)をISBN-10に変換(978とチェックディジットを外し､ISBN-10のチェックディジットを付ける)
+        /// ISBN-13(978～)をISBN-10に変換(978とチェックディジットを外し､ISBN-10のチェックディジットを付ける)｡978以外はそのまま返す
         /// </summary>
         public static string ISBN13toISBN10(string isbn13)
         {
-            if (isbn13 == null || isbn13.Length != 13)
+            if (isbn13 == null || isbn13.Length != 13 || !isbn13.StartsWith("978"))
             {
                 return isbn13;
             }
