@@ -179,7 +179,11 @@ namespace PictureViewer
                         {
                             using (Stream stream = webClient.OpenRead(uri))
                             {
-                                PrivateImage = GetThumbnail(new Bitmap(stream), size);
+                                // Bitmapは元のストリームを使い続けるので､閉じないメモリにコピーする
+                                MemoryStream memoryStream = new MemoryStream();
+                                stream.CopyTo(memoryStream);
+                                memoryStream.Position = 0;
+                                PrivateImage = GetThumbnail(new Bitmap(memoryStream), size);
                             }
                         }
                     }
@@ -320,7 +324,7 @@ namespace PictureViewer
                     {
                         state.memoryStream.Position = 0;
                         
-                        Image image = GetThumbnail(new Bitmap(state.memoryStream), state.Size);
+                        Image image = GetThumbnail(new Bitmap(new MemoryStream(state.memoryStream.ToArray())), state.Size);
                         SafelyOperated(new MethodInvoker(delegate()
                         {
                             PrivateImage = image;
@@ -367,7 +371,11 @@ namespace PictureViewer
             float vRatio = (float)size.Height / image.Height;
             n = hRatio < vRatio ? (hRatio != 0 ? hRatio : vRatio) : (vRatio != 0 ? vRatio : hRatio);
             if (n < 1)
-                return image.GetThumbnailImage((int)(image.Width * n), (int)(image.Height * n), null, IntPtr.Zero);
+            {
+                Image thumbnail = image.GetThumbnailImage((int)(image.Width * n), (int)(image.Height * n), null, IntPtr.Zero);
+                image.Dispose();
+                return thumbnail;
+            }
             return image;
         }
 

@@ -864,7 +864,7 @@ namespace PictureViewer
                     break;
                 default:
                     if (Image == null) return;
-                    g.SmoothingMode = Smoothing ? System.Drawing.Drawing2D.SmoothingMode.Default : System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                    g.SmoothingMode = Smoothing ? System.Drawing.Drawing2D.SmoothingMode.AntiAlias : System.Drawing.Drawing2D.SmoothingMode.Default;
                     System.Drawing.Drawing2D.Matrix mtrx = new System.Drawing.Drawing2D.Matrix();
                     mtrx.Translate((float)Image.Width / 2, (float)Image.Height / 2);
 

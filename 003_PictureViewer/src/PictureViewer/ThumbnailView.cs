@@ -67,6 +67,7 @@ namespace PictureViewer
 			SetStyle(ControlStyles.AllPaintingInWmPaint,true);
 		
 			_itemList.ListChanged += new ListChangedEventHandler(ListChangedEvent);
+			_defBindingList.ListChanged += new ListChangedEventHandler(DataSource_ListChangedEvent);
 
 			Disposed += new EventHandler(ThumbnailViewer_Disposed);
 
@@ -660,6 +661,18 @@ namespace PictureViewer
 				return height;
 			}
 		}
+
+		/// <summary>
+		/// スクロールできる最大値(最後の行が下端に来る位置)
+		/// </summary>
+		[Browsable(false)]
+		private int ScrollMaximum
+		{
+			get
+			{
+				return vScrollBar1.Maximum - vScrollBar1.LargeChange + 1;
+			}
+		}
 		#endregion
 
 		#region バインディングリスト
@@ -903,7 +916,7 @@ namespace PictureViewer
 		private void ThumbnailViewer_MouseWheel(object sender, MouseEventArgs e)
 		{
 			int val = -e.Delta/7;
-			if(vScrollBar1.Value + val > vScrollBar1.Maximum) vScrollBar1.Value = vScrollBar1.Maximum;
+			if(vScrollBar1.Value + val > ScrollMaximum) vScrollBar1.Value = ScrollMaximum;
 			else if(vScrollBar1.Value + val < vScrollBar1.Minimum) vScrollBar1.Value = vScrollBar1.Minimum;
 			else vScrollBar1.Value += val;
 		}
@@ -994,12 +1007,12 @@ namespace PictureViewer
 					if(topRect.Contains(_previewPoint) && vScrollBar1.Visible)
 					{
 						int value = vScrollBar1.Value - vScrollBar1.SmallChange;
-						value = (value < 0 ) ? value + vScrollBar1.Maximum : value;
+						value = (value < 0 ) ? value + ScrollMaximum : value;
 						vScrollBar1.Value = value;
 					}
 					else if(bottomRect.Contains(_previewPoint) && vScrollBar1.Visible)
 					{
-						vScrollBar1.Value = (vScrollBar1.Value + vScrollBar1.SmallChange) % vScrollBar1.Maximum;
+						vScrollBar1.Value = (vScrollBar1.Value + vScrollBar1.SmallChange) % ScrollMaximum;
 					}
 				}
 			}
@@ -1044,6 +1057,13 @@ namespace PictureViewer
 					if(DataSource == null) break;
 
 					object obj = CurrentList[e.NewIndex];
+					if(e.PropertyDescriptor == null)
+					{
+						// アイテム全体が変わった(置き換えなど)
+						AddDataSourceItem(obj,e.NewIndex);
+						_itemList.RemoveAt(e.NewIndex + 1);
+						break;
+					}
 					ThumbnailViewItem item = _itemList[e.NewIndex];
 
 					if(e.PropertyDescriptor.Name == TitleDataMember) item.Title = GetPropertyValue(obj,TitleDataMember) as string;
@@ -1209,8 +1229,10 @@ namespace PictureViewer
 
 			if(vScrollBar1.Visible)
 			{
-				vScrollBar1.Maximum = TotalImageHeight - ClientSize.Height;
-				vScrollBar1.LargeChange = ThumbnailHeight * (Height / ThumbnailHeight);
+				// バーで届く最大値(ScrollMaximum)が最後の行の位置になるようにする
+				int largeChange = ThumbnailHeight * (Height / ThumbnailHeight);
+				vScrollBar1.Maximum = TotalImageHeight - ClientSize.Height + largeChange - 1;
+				vScrollBar1.LargeChange = largeChange;
 				vScrollBar1.SmallChange = ThumbnailHeight;
 			}
 		}
