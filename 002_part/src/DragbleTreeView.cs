@@ -85,8 +85,8 @@ namespace DragbleTreeView
             TreeNode src = GetDragNode(e.Data);
             if (src != null)
             {
-                bool isdchild;
-                if (!this.IsDrag(dst, src, e.Effect, out isdchild))
+                bool isDropChild;
+                if (!this.IsDrag(dst, src, e.Effect, out isDropChild))
                 {
                     e.Effect = DragDropEffects.None;
                 }
@@ -243,8 +243,7 @@ namespace DragbleTreeView
         #region ヘルパー
         private TreeNode GetDragNode(IDataObject data)
 		{
-			TreeNode node = (TreeNode)data.GetData(typeof(TreeNode));
-			return node;
+			return (TreeNode)data.GetData(typeof(TreeNode));
 		}
 
         private bool IsDrag(TreeNode dst,TreeNode src,DragDropEffects eff,out bool isDropChild)
