@@ -80,7 +80,7 @@ namespace PictureViewer
         private Point _preMousePosition = new Point(0, 0);
 
         // 画像のロード用のImage
-        private Image _loadingLmage = null;
+        private Image _loadingImage = null;
 
         // エラー用のIamge
         private Image _errorImage = null;
@@ -177,16 +177,16 @@ namespace PictureViewer
         [Browsable(true)]
         public Image LoadingImage
         {
-            get { return _loadingLmage; }
+            get { return _loadingImage; }
             set
             {
-                if (_loadingLmage != value)
+                if (_loadingImage != value)
                 {
-                    SetAnimate(_loadingLmage, LoadingImage_FrameChanged, false);
-                    if (_loadingLmage != null && _needDisposeLoadingImage)
-                        _loadingLmage.Dispose();
-                    _loadingLmage = value;
-                    SetAnimate(_loadingLmage, LoadingImage_FrameChanged, true);
+                    SetAnimate(_loadingImage, LoadingImage_FrameChanged, false);
+                    if (_loadingImage != null && _needDisposeLoadingImage)
+                        _loadingImage.Dispose();
+                    _loadingImage = value;
+                    SetAnimate(_loadingImage, LoadingImage_FrameChanged, true);
                     if (_state == ImageViewItemState.Loading)
                         Invalidate();
                 }
