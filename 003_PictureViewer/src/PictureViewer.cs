@@ -603,7 +603,7 @@ namespace PictureViewer
                 switch (ViewerMode)
                 {
                     case EnumViewerMode.Move:
-                        ImagePosition = new PointF((float)(ImagePosition.X + tempX), (float)(ImagePosition.Y + tempY));
+                        ImagePosition = new PointF(ImagePosition.X + tempX, ImagePosition.Y + tempY);
                         break;
                     case EnumViewerMode.Rotate:
                         ImageAngle += ((double)tempY / 180.0f * Math.PI);
@@ -880,7 +880,7 @@ namespace PictureViewer
                     }
 
                     // 移動
-                    mtrx.Translate((float)(ImagePosition.X), (float)(ImagePosition.Y));
+                    mtrx.Translate(ImagePosition.X, ImagePosition.Y);
                     // 回転
                     mtrx.Rotate((float)(ImageAngle * 180 / Math.PI));
                     // 拡大縮小
@@ -959,8 +959,7 @@ namespace PictureViewer
         {
             if (this.Image != null)
             {
-                Point p = new Point(this.Width / 2 - Image.Width / 2, this.Height / 2 - Image.Height / 2);
-                ImagePosition = p;
+                ImagePosition = new Point(this.Width / 2 - Image.Width / 2, this.Height / 2 - Image.Height / 2);
             }
         }
 
