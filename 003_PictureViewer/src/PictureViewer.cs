@@ -1167,13 +1167,13 @@ namespace PictureViewer
         {
             if (this.Created && !this.IsDisposed)
             {
-                bool listCount = this._urlList.Count <= 1;
-                if (toolStripButton_Back.Enabled == listCount)
-                    toolStripButton_Back.Enabled = !listCount;
-                if (toolStripButton_Front.Enabled == listCount)
-                    toolStripButton_Front.Enabled = !listCount;
-                if (toolStripLabel_Index.Enabled == listCount)
-                    toolStripLabel_Index.Enabled = !listCount;
+                bool atMostOneUrl = this._urlList.Count <= 1;
+                if (toolStripButton_Back.Enabled == atMostOneUrl)
+                    toolStripButton_Back.Enabled = !atMostOneUrl;
+                if (toolStripButton_Front.Enabled == atMostOneUrl)
+                    toolStripButton_Front.Enabled = !atMostOneUrl;
+                if (toolStripLabel_Index.Enabled == atMostOneUrl)
+                    toolStripLabel_Index.Enabled = !atMostOneUrl;
 
                 toolStripLabel_Index.Text = string.Format("{0}/{1}", this._loadIndex == -1 ? "-" : (this._loadIndex + 1).ToString(), this._urlList.Count);
             }
