@@ -265,12 +265,12 @@ namespace PictureViewer
             this.MinimumSize = new System.Drawing.Size(50, 50);
             this.Name = "PictureViewer";
             this.Size = new System.Drawing.Size(235, 56);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBox1_MouseDown);
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pictureBox1_MouseMove);
-            this.Resize += new System.EventHandler(this.pictureBox1_Resize);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.pictureBox1_Paint);
-            this.MouseLeave += new System.EventHandler(this.pictureBox1_MouseLeave);
-            this.MouseHover += new System.EventHandler(this.pictureBox1_MouseHover);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PictureViewer_MouseDown);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PictureViewer_MouseMove);
+            this.Resize += new System.EventHandler(this.PictureViewer_Resize);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.PictureViewer_Paint);
+            this.MouseLeave += new System.EventHandler(this.PictureViewer_MouseLeave);
+            this.MouseHover += new System.EventHandler(this.PictureViewer_MouseHover);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.ResumeLayout(false);

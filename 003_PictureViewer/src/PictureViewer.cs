@@ -497,10 +497,10 @@ namespace PictureViewer
             
             InitializeComponent();
             // マウスイベント登録
-            this.MouseWheel += new MouseEventHandler(pictureBox1_MouseWheel);
+            this.MouseWheel += new MouseEventHandler(PictureViewer_MouseWheel);
             
             // Disposeイベント登録
-            this.Disposed += new EventHandler(pictureBox1_Disposed);
+            this.Disposed += new EventHandler(PictureViewer_Disposed);
             
             // 初期値設定
             toolStripButton_Move.Checked = true;
@@ -524,7 +524,7 @@ namespace PictureViewer
 
         #region 基本イベント
 
-        private void pictureBox1_Disposed(object sender, EventArgs e)
+        private void PictureViewer_Disposed(object sender, EventArgs e)
         {
             this.Image = null;
             this.ErrorImage = null;
@@ -546,7 +546,7 @@ namespace PictureViewer
 
         #region 基本イベント(UI)
 
-        private void pictureBox1_Paint(object sender, PaintEventArgs e)
+        private void PictureViewer_Paint(object sender, PaintEventArgs e)
         {
             Draw(e.Graphics, this.Bounds);
         }
@@ -557,7 +557,7 @@ namespace PictureViewer
             e.HasMorePages = false;
         }
 
-        private void pictureBox1_Resize(object sender, EventArgs e)
+        private void PictureViewer_Resize(object sender, EventArgs e)
         {
             if (this._locationMode == EnumLocationMode.ScaleFit && !init)
             {
@@ -587,14 +587,14 @@ namespace PictureViewer
             }
         }
 
-        private void pictureBox1_MouseDown(object sender, MouseEventArgs e)
+        private void PictureViewer_MouseDown(object sender, MouseEventArgs e)
         {
             this.Focus();
             if ((e.Button & MouseButtons.Left) == MouseButtons.Left)
                 _preMousePosition = System.Windows.Forms.Cursor.Position;
         }
 
-        private void pictureBox1_MouseMove(object sender, MouseEventArgs e)
+        private void PictureViewer_MouseMove(object sender, MouseEventArgs e)
         {
             if ((e.Button & MouseButtons.Left) == MouseButtons.Left)
             {
@@ -617,7 +617,7 @@ namespace PictureViewer
         /// <summary>
         /// 拡大縮小
         /// </summary>
-        protected void pictureBox1_MouseWheel(object sender, MouseEventArgs e)
+        protected void PictureViewer_MouseWheel(object sender, MouseEventArgs e)
         {
             if (e.Delta > 0) ImageScale += 0.05;
             else if (e.Delta < 0 && ImageScale > 0.05) ImageScale -= 0.05f;
@@ -625,13 +625,13 @@ namespace PictureViewer
         #endregion
 
         #region ツールバーのイベント
-        private void pictureBox1_MouseHover(object sender, EventArgs e)
+        private void PictureViewer_MouseHover(object sender, EventArgs e)
         {
             if (IsToolBar)
                 toolStrip1.Visible = true;
         }
 
-        private void pictureBox1_MouseLeave(object sender, EventArgs e)
+        private void PictureViewer_MouseLeave(object sender, EventArgs e)
         {
             Control c = this.GetChildAtPoint(PointToClient(System.Windows.Forms.Cursor.Position));
             if (c != toolStrip1) toolStrip1.Visible = false;
