@@ -717,15 +717,15 @@ namespace PictureViewer
             System.Drawing.Imaging.ImageCodecInfo[] ici = System.Drawing.Imaging.ImageCodecInfo.GetImageDecoders();
 
             // フィルターを作成
-            string fe = "";
+            string formatFilters = "";
             // すべてのファイル
             openFileDialog.Filter = "読み込み可能ファイル|";
             foreach (System.Drawing.Imaging.ImageCodecInfo i in ici)
             {
                 openFileDialog.Filter += i.FilenameExtension+";";
-                fe += string.Format("|{0}ファイル|{1}", i.FormatDescription, i.FilenameExtension);
+                formatFilters += string.Format("|{0}ファイル|{1}", i.FormatDescription, i.FilenameExtension);
             }
-            openFileDialog.Filter += fe;
+            openFileDialog.Filter += formatFilters;
 
             if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
