@@ -282,8 +282,8 @@ namespace PictureViewer
                 {
                     if (maxLength != -1 && LoadProgressChanged != null)
                     {
-                        int progess = (int)(100 * ((float)position / maxLength));
-                        LoadProgressChanged(this, new ProgressChangedEventArgs(progess, null));
+                        int progress = (int)(100 * ((float)position / maxLength));
+                        LoadProgressChanged(this, new ProgressChangedEventArgs(progress, null));
                     }
                 }), async);
         }
@@ -366,13 +366,13 @@ namespace PictureViewer
             if (image == null) return null;
             if (size == Size.Empty)
                 return image;
-            float n;
+            float scale;
             float hRatio = (float)size.Width / image.Width;
             float vRatio = (float)size.Height / image.Height;
-            n = hRatio < vRatio ? (hRatio != 0 ? hRatio : vRatio) : (vRatio != 0 ? vRatio : hRatio);
-            if (n < 1)
+            scale = hRatio < vRatio ? (hRatio != 0 ? hRatio : vRatio) : (vRatio != 0 ? vRatio : hRatio);
+            if (scale < 1)
             {
-                Image thumbnail = image.GetThumbnailImage((int)(image.Width * n), (int)(image.Height * n), null, IntPtr.Zero);
+                Image thumbnail = image.GetThumbnailImage((int)(image.Width * scale), (int)(image.Height * scale), null, IntPtr.Zero);
                 image.Dispose();
                 return thumbnail;
             }
@@ -464,7 +464,7 @@ namespace PictureViewer
 
         public ThumbnailViewItem Clone()
         {
-            ThumbnailViewItem item = (ThumbnailViewItem)(base.Clone() as object);
+            ThumbnailViewItem item = (ThumbnailViewItem)base.Clone();
             item.Title = Title;
             item.Tag = Tag;
             item.ToolTip = ToolTip;
