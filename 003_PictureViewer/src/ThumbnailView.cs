@@ -55,7 +55,7 @@ namespace PictureViewer
 		// ドラック開始位置
 		private Point _dragBeginPoint = Point.Empty;
 		// ドラック先のチェック位置
-		private Point _previewPoint = Point.Empty;
+		private Point _previousPoint = Point.Empty;
 
 		public ThumbnailView()
 		{
@@ -600,10 +600,10 @@ namespace PictureViewer
 		{
 			get
 			{
-				int margin = ImageCount % WidthImageCount;
-				margin = (margin == 0 ? 0 : 1);
+				int partialRow = ImageCount % WidthImageCount;
+				partialRow = (partialRow == 0 ? 0 : 1);
 
-				return ThumbnailHeight * (ImageCount / WidthImageCount + margin);
+				return ThumbnailHeight * (ImageCount / WidthImageCount + partialRow);
 			}
 		}
 
@@ -996,7 +996,7 @@ namespace PictureViewer
 
 			MouseOverlapIndex = PointToIndex(mousePoint);
 			
-			if(_previewPoint == PointToClient(Cursor.Position))
+			if(_previousPoint == PointToClient(Cursor.Position))
 			{
 				if(System.Environment.TickCount -_keepTime > 500)
 				{
@@ -1004,13 +1004,13 @@ namespace PictureViewer
 
 					Rectangle topRect = new Rectangle(Left,Top,Width,20);
 					Rectangle bottomRect = new Rectangle(Left,Top + Height - 20,Width,20);
-					if(topRect.Contains(_previewPoint) && vScrollBar1.Visible)
+					if(topRect.Contains(_previousPoint) && vScrollBar1.Visible)
 					{
 						int value = vScrollBar1.Value - vScrollBar1.SmallChange;
 						value = (value < 0 ) ? value + ScrollMaximum : value;
 						vScrollBar1.Value = value;
 					}
-					else if(bottomRect.Contains(_previewPoint) && vScrollBar1.Visible)
+					else if(bottomRect.Contains(_previousPoint) && vScrollBar1.Visible)
 					{
 						vScrollBar1.Value = (vScrollBar1.Value + vScrollBar1.SmallChange) % ScrollMaximum;
 					}
@@ -1018,7 +1018,7 @@ namespace PictureViewer
 			}
 			else _keepTime = System.Environment.TickCount;
 			
-			_previewPoint = PointToClient(Cursor.Position);
+			_previousPoint = PointToClient(Cursor.Position);
 		}
 		
 		#region Inernal Method
@@ -1056,20 +1056,20 @@ namespace PictureViewer
 				case ListChangedType.ItemChanged :
 					if(DataSource == null) break;
 
-					object obj = CurrentList[e.NewIndex];
+					object boundItem = CurrentList[e.NewIndex];
 					if(e.PropertyDescriptor == null)
 					{
 						// アイテム全体が変わった(置き換えなど)
-						AddDataSourceItem(obj,e.NewIndex);
+						AddDataSourceItem(boundItem,e.NewIndex);
 						_itemList.RemoveAt(e.NewIndex + 1);
 						break;
 					}
 					ThumbnailViewItem item = _itemList[e.NewIndex];
 
-					if(e.PropertyDescriptor.Name == TitleDataMember) item.Title = GetPropertyValue(obj,TitleDataMember) as string;
-					if(e.PropertyDescriptor.Name == ToolTipDataMember) item.ToolTip = GetPropertyValue(obj,ToolTipDataMember) as string;
-					if(e.PropertyDescriptor.Name == ImageDataMember) item.Image = GetPropertyValue(obj,ImageDataMember) as Image;
-					if(e.PropertyDescriptor.Name == PathDataMember) item.Path = GetPropertyValue(obj,PathDataMember) as string;
+					if(e.PropertyDescriptor.Name == TitleDataMember) item.Title = GetPropertyValue(boundItem,TitleDataMember) as string;
+					if(e.PropertyDescriptor.Name == ToolTipDataMember) item.ToolTip = GetPropertyValue(boundItem,ToolTipDataMember) as string;
+					if(e.PropertyDescriptor.Name == ImageDataMember) item.Image = GetPropertyValue(boundItem,ImageDataMember) as Image;
+					if(e.PropertyDescriptor.Name == PathDataMember) item.Path = GetPropertyValue(boundItem,PathDataMember) as string;
 					break;
 				case ListChangedType.ItemDeleted :
 					_itemList.RemoveAt(e.NewIndex);
@@ -1077,9 +1077,9 @@ namespace PictureViewer
 				case ListChangedType.Reset :
 					_itemList.Clear();
 					int index = 0;
-					foreach(object obj1 in CurrentList)
+					foreach(object listItem in CurrentList)
 					{
-						AddDataSourceItem(obj1,index++);
+						AddDataSourceItem(listItem,index++);
 					}
 					break;
 				case ListChangedType.ItemMoved :
