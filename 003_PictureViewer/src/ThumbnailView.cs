@@ -1259,8 +1259,7 @@ namespace PictureViewer
 		{
 			if(name != null && name != "")
 			{
-				Type t = obj.GetType();
-				System.Reflection.PropertyInfo pi = t.GetProperty(name);
+				System.Reflection.PropertyInfo pi = obj.GetType().GetProperty(name);
 				if(pi != null) return pi.GetValue(obj,null);
 			}
 
