@@ -75,10 +75,10 @@ namespace AmazonCheck
             e.CallBack = callBack;
             e.CallBackArgs = callBackArgs;
             e.Key = key;
-            return EnqueueRequest(new RequestMethod(RequestDelicate), new object[] { e }, key, canCancel, priority);
+            return EnqueueRequest(new RequestMethod(RequestDelegate), new object[] { e }, key, canCancel, priority);
         }
 
-        private object RequestDelicate(RequestMethodArgs e)
+        private object RequestDelegate(RequestMethodArgs e)
         {
             object endMessage = null;
             int time = this._lastAccessTime + SearchDistance;
@@ -93,7 +93,7 @@ namespace AmazonCheck
                 object response = e.AwsMethod(e.AwsMethodArgs);
                 this._lastAccessTime = Environment.TickCount;
 
-                InvokeDelicate(new System.Windows.Forms.MethodInvoker(
+                InvokeDelegate(new System.Windows.Forms.MethodInvoker(
                     delegate
                     {
                         bool isRequestCancel = !ContainsRequestQueue(e.Key);

@@ -56,7 +56,7 @@ namespace AmazonCheck
             }
         }
 
-        protected void InvokeDelicate(Delegate callBack, Object[] args, bool isClone)
+        protected void InvokeDelegate(Delegate callBack, Object[] args, bool isClone)
         {
             if (callBack != null)
             {
@@ -180,7 +180,7 @@ namespace AmazonCheck
             {
                 foreach (Object o in keyList)
                 {
-                    InvokeDelicate(RemoveRequest, new Object[] { this, new RequestQueueEventArgs(o) }, true);
+                    InvokeDelegate(RemoveRequest, new Object[] { this, new RequestQueueEventArgs(o) }, true);
                 }
             }
         }
@@ -219,22 +219,22 @@ namespace AmazonCheck
         /// <summary>
         /// リクエストを実行する
         /// </summary>
-        /// <param name="threadDelicate"></param>
+        /// <param name="threadDelegate"></param>
         /// <param name="args"></param>
         /// <param name="key"></param>
         /// <returns></returns>
-        public bool EnqueueRequest(Delegate threadDelicate, Object[] args, Object key, bool canCancel, int priority)
+        public bool EnqueueRequest(Delegate threadDelegate, Object[] args, Object key, bool canCancel, int priority)
         {
-            return EnqueueRequest(threadDelicate, args, key, null, canCancel, priority);
+            return EnqueueRequest(threadDelegate, args, key, null, canCancel, priority);
         }
         /// <summary>
         /// リクエストを実行する
         /// </summary>
-        /// <param name="threadDelicate"></param>
+        /// <param name="threadDelegate"></param>
         /// <param name="args"></param>
         /// <param name="key"></param>
         /// <returns></returns>
-        public bool EnqueueRequest(Delegate threadDelicate, Object[] args, Object key, object data, bool canCancel, int priority)
+        public bool EnqueueRequest(Delegate threadDelegate, Object[] args, Object key, object data, bool canCancel, int priority)
         {
             ThreadStart s = new ThreadStart(delegate()
                 {
@@ -243,16 +243,16 @@ namespace AmazonCheck
                     try
                     {
                         //継承クラスに処理実行のイベントを送信
-                        InvokeDelicate(BeginRequest, new Object[] { this, new RequestQueueEventArgs(key) }, true);
+                        InvokeDelegate(BeginRequest, new Object[] { this, new RequestQueueEventArgs(key) }, true);
                         //リクエスト処理
-                        result = threadDelicate.DynamicInvoke(args);
+                        result = threadDelegate.DynamicInvoke(args);
                     }
                     catch (Exception e)
                     {
-                        InvokeDelicate(RequestException, new Object[] { e, key }, true);
+                        InvokeDelegate(RequestException, new Object[] { e, key }, true);
                     }
 
-                    InvokeDelicate(EndRequest, new Object[] { this, new RequestQueueEndEventArgs(result, key) }, true);
+                    InvokeDelegate(EndRequest, new Object[] { this, new RequestQueueEndEventArgs(result, key) }, true);
 
                     RequestThread nextRequest = null;
                     lock (this)
@@ -266,11 +266,11 @@ namespace AmazonCheck
                     }
                     if (RemoveRequest != null)
                     {
-                        InvokeDelicate(RemoveRequest, new Object[] { this, new RequestQueueEventArgs(key) }, true);
+                        InvokeDelegate(RemoveRequest, new Object[] { this, new RequestQueueEventArgs(key) }, true);
                     }
                     if (nextRequest == null)
                     {
-                        InvokeDelicate(AllEndRequest, new Object[] { this }, true);
+                        InvokeDelegate(AllEndRequest, new Object[] { this }, true);
                     }
                 });
             lock (this)
@@ -308,7 +308,7 @@ namespace AmazonCheck
             }
             if (AddRequest != null)
             {
-                InvokeDelicate(AddRequest, new Object[] { this, new RequestQueueEventArgs(key) }, true);
+                InvokeDelegate(AddRequest, new Object[] { this, new RequestQueueEventArgs(key) }, true);
             }
             return true;
         }
