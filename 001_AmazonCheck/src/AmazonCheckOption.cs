@@ -266,13 +266,13 @@ namespace AmazonCheck
             }
         }
 
-        bool _requestEditetrHorizontal = false;
+        bool _requestEditorHorizontal = false;
         public bool RequestEditetrHorizontal
         {
-            get { return _requestEditetrHorizontal; }
+            get { return _requestEditorHorizontal; }
             set
             {
-                _requestEditetrHorizontal = value;
+                _requestEditorHorizontal = value;
             }
         }
 
@@ -528,7 +528,7 @@ namespace AmazonCheck
                 byte[] buff;
                 using (FileStream fs = new FileStream(path, FileMode.Open))
                 {
-                    if (fs.Length > 0x7fffffff)
+                    if (fs.Length > int.MaxValue)
                     {
                         throw new AmazonCheckException("ファイルが大きすぎます｡");
                     }
