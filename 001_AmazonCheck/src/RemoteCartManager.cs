@@ -479,8 +479,8 @@ namespace AmazonCheck
                     }
                     break;
                 case SyncState.Service:
-                    CartRequest cartRequest1 = GetCartRequest();
-                    if (cartRequest1 == null)
+                    CartRequest request = GetCartRequest();
+                    if (request == null)
                     {
                         if (_isPurchase)
                         {
@@ -500,29 +500,29 @@ namespace AmazonCheck
                         }
                         break;
                     }
-                    switch (cartRequest1.RequestType)
+                    switch (request.RequestType)
                     {
                         case RequestType.Add:
                             {
-                                string cartItemId = GetCartItemId(cartRequest1.Id);
-                                int qty = GetQuantity(cartRequest1.Id);
+                                string cartItemId = GetCartItemId(request.Id);
+                                int qty = GetQuantity(request.Id);
                                 if (String.IsNullOrEmpty(cartItemId))
                                 {
-                                    AmazonSearchManager.Instance.CartAddRequest(HMAC, CartId, cartRequest1.OfferListingId, cartRequest1.Quantity, CartAddComplete, null, this);
+                                    AmazonSearchManager.Instance.CartAddRequest(HMAC, CartId, request.OfferListingId, request.Quantity, CartAddComplete, null, this);
                                 }
                                 else
                                 {
-                                    AmazonSearchManager.Instance.CartModifyQuantityRequest(HMAC, CartId, cartItemId, qty + cartRequest1.Quantity, CartModifyComplete, null, this);
+                                    AmazonSearchManager.Instance.CartModifyQuantityRequest(HMAC, CartId, cartItemId, qty + request.Quantity, CartModifyComplete, null, this);
                                 }
 
                             } break;
                         case RequestType.Remove:
                             {
-                                string cartItemId = GetCartItemId(cartRequest1.Id);
-                                int qty = GetQuantity(cartRequest1.Id);
+                                string cartItemId = GetCartItemId(request.Id);
+                                int qty = GetQuantity(request.Id);
                                 if (!String.IsNullOrEmpty(cartItemId))
                                 {
-                                    AmazonSearchManager.Instance.CartModifyQuantityRequest(HMAC, CartId, cartItemId, (qty - cartRequest1.Quantity >= 0 ? qty - cartRequest1.Quantity : 0), CartModifyComplete, null, this);
+                                    AmazonSearchManager.Instance.CartModifyQuantityRequest(HMAC, CartId, cartItemId, (qty - request.Quantity >= 0 ? qty - request.Quantity : 0), CartModifyComplete, null, this);
                                 }
                                 else
                                 {
@@ -532,11 +532,11 @@ namespace AmazonCheck
                             } break;
                         case RequestType.Modify:
                             {
-                                string cartItemId = GetCartItemId(cartRequest1.Id);
-                                int qty = GetQuantity(cartRequest1.Id);
+                                string cartItemId = GetCartItemId(request.Id);
+                                int qty = GetQuantity(request.Id);
                                 if (!String.IsNullOrEmpty(cartItemId))
                                 {
-                                    AmazonSearchManager.Instance.CartModifyQuantityRequest(HMAC, CartId, cartItemId, (qty + cartRequest1.Quantity >= 0 ? qty + cartRequest1.Quantity : 0), CartModifyComplete, null, this);
+                                    AmazonSearchManager.Instance.CartModifyQuantityRequest(HMAC, CartId, cartItemId, (qty + request.Quantity >= 0 ? qty + request.Quantity : 0), CartModifyComplete, null, this);
                                 }
                                 else
                                 {
