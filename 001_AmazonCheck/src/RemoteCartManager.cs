@@ -587,26 +587,22 @@ namespace AmazonCheck
 
         public void Add(AmazonCheck.AmazonId id)
         {
-            var cartRequest = new CartRequest(RequestType.Add, id, 1);
-            AddRequestQueue(cartRequest);
+            AddRequestQueue(new CartRequest(RequestType.Add, id, 1));
         }
 
         public void Remove(AmazonCheck.AmazonId id)
         {
-            var cartRequest = new CartRequest(RequestType.Remove, id, 1);
-            AddRequestQueue(cartRequest);
+            AddRequestQueue(new CartRequest(RequestType.Remove, id, 1));
         }
 
         public void RemoveAt(int index)
         {
-            var id = AmazonItemList[index].Id;
-            Remove(id);
+            Remove(AmazonItemList[index].Id);
         }
 
         public void Clear()
         {
-            var cartRequest = new CartRequest(RequestType.Clear);
-            AddRequestQueue(cartRequest);
+            AddRequestQueue(new CartRequest(RequestType.Clear));
         }
 
         public void Move(int srcIndex, int dstIndex)
@@ -615,8 +611,7 @@ namespace AmazonCheck
 
         public void Insert(int index, AmazonCheck.AmazonId id)
         {
-            var cartRequest = new CartRequest(RequestType.Add, id, 1);
-            AddRequestQueue(cartRequest);
+            AddRequestQueue(new CartRequest(RequestType.Add, id, 1));
         }
 
         #endregion
