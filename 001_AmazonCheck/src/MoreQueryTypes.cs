@@ -1,5 +1,3 @@
-#pragma warning disable
-
 namespace AmazonCheck
 {
     public class SoftwareQuery : BaseQuery
