@@ -27,11 +27,11 @@ namespace AmazonCheck
             protected set { _isConcrete = value; }
         }
 
-        private bool _isMovavle = true;
-        public bool IsMovavle
+        private bool _isMovable = true;
+        public bool IsMovable
         {
-            get { return _isMovavle; }
-            protected set { _isMovavle = value; }
+            get { return _isMovable; }
+            protected set { _isMovable = value; }
         }
         
         public QueryType QueryType
@@ -90,13 +90,13 @@ namespace AmazonCheck
             return Create(inText, inId, inSearchIndex, false, true);
         }
 
-        public static BrowseTreeNode Create(string inText, string inId, string inSearchIndex, bool inConcrete, bool inMovavle)
+        public static BrowseTreeNode Create(string inText, string inId, string inSearchIndex, bool inConcrete, bool inMovable)
         {
             BrowseTreeNode node = Get(inId, inSearchIndex);
             string key = inId + inSearchIndex;
             if (node == null && key.Length > 0)
             {
-                node = new BrowseTreeNode(inText, inId, inSearchIndex, inConcrete, inMovavle);
+                node = new BrowseTreeNode(inText, inId, inSearchIndex, inConcrete, inMovable);
                 ShareBrowseTreeNodeList.Add(key, new WeakReference(node));
             }
             return node;
@@ -140,14 +140,14 @@ namespace AmazonCheck
             _rootNode.Nodes.Add(Create("時計", "324025011", "Watches", false, false));
         }
 
-        protected BrowseTreeNode(string inText, string inId, string inSearchIndex, bool inConcrete, bool inMovavle)
+        protected BrowseTreeNode(string inText, string inId, string inSearchIndex, bool inConcrete, bool inMovable)
         {
             TreeNode.Tag = this;
             this.Title = inText;
             this.BrowseNodeID = inId;
             this.SearchIndex = inSearchIndex;
             this.IsConcrete = inConcrete;
-            this.IsMovavle = inMovavle;
+            this.IsMovable = inMovable;
         }
 
         string UpdateBrowseTreeDelegate(AmazonCheck.Amazon.BrowseNodeLookupResponse response, AmazonCheck.Amazon.BrowseNodeLookup browseNodeLookup, object args)
@@ -186,10 +186,10 @@ namespace AmazonCheck
                     foreach (AmazonCheck.Amazon.BrowseNode subNode in node.Children)
                     {
                         newNode = BrowseTreeNode.Create(subNode.Name, subNode.BrowseNodeId, SearchIndex);
-                        if (newNode.IsMovavle)
+                        if (newNode.IsMovable)
                         {
                             newNode.Title = subNode.Name;
-                            newNode.IsMovavle = false;
+                            newNode.IsMovable = false;
                             ((TreeNode)newNode).Remove();
                             this.Nodes.Add(newNode);
                         }
