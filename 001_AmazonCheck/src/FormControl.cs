@@ -34,7 +34,7 @@ namespace AmazonCheck
             }
         }
 
-        private void NumericUpDown1_TextChanged(object sender, System.EventArgs e)
+        private void FormNumericUpDown_TextChanged(object sender, System.EventArgs e)
         {
             if (FormValueChanged != null)
             {
@@ -79,14 +79,14 @@ namespace AmazonCheck
         public FormCheckBox()
             : base()
         {
-            KeyDown += new System.Windows.Forms.KeyEventHandler(FormComboBox_KeyDown);
+            KeyDown += new System.Windows.Forms.KeyEventHandler(FormCheckBox_KeyDown);
             CheckedChanged += (sender, e) =>
                 {
                     if (FormValueChanged != null) { FormValueChanged(this, new System.EventArgs()); }
                 };
         }
 
-        void FormComboBox_KeyDown(object sender, KeyEventArgs e)
+        void FormCheckBox_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyData == Keys.Return)
             {
