@@ -51,13 +51,13 @@ public class AmazonItemView : IAmazonItemView {
 		}
 		public virtual void Remove(AmazonId id) {
 			string asin = id[AmazonIdType.Asin];
-			int remoteIndex = 0;
+			int index = 0;
 			foreach( AmazonItemBase amazonItem in AmazonItemList ){
 				if( amazonItem.Asin == asin ){
-					AmazonItemList.RemoveAt( remoteIndex );
+					AmazonItemList.RemoveAt( index );
 					break;
 				}
-				remoteIndex++;
+				index++;
 			}
 		}
 		public virtual void Move(int srcIndex, int dstIndex) {
