@@ -84,8 +84,8 @@ namespace AmazonCheck
             {
                 return false;
             }
-            TimeSpan sp = DateTime.Now - this.ItemProperty.LastUpdate;
-            if (span > sp)
+            TimeSpan elapsed = DateTime.Now - this.ItemProperty.LastUpdate;
+            if (span > elapsed)
             {
                 return false;
             }
@@ -158,7 +158,7 @@ namespace AmazonCheck
                 {
                     String browseNode = null;
                     String searchIndex = null;
-                    Dictionary<String, String> dic = new Dictionary<string, string>();
+                    Dictionary<String, String> requestData = new Dictionary<string, string>();
 
                     while (reader2.Read())
                     {
@@ -178,13 +178,13 @@ namespace AmazonCheck
                                 {
                                     string key = reader2.Name;
                                     string value = reader2.ReadString();
-                                    if (dic.ContainsKey(key))
+                                    if (requestData.ContainsKey(key))
                                     {
-                                        dic[key] = value;
+                                        requestData[key] = value;
                                     }
                                     else
                                     {
-                                        dic.Add(key, value);
+                                        requestData.Add(key, value);
                                     }
                                 }
                             }
@@ -196,7 +196,7 @@ namespace AmazonCheck
                     }
                     if (this.ItemProperty != null)
                     {
-                        foreach (KeyValuePair<String,String> kv in dic)
+                        foreach (KeyValuePair<String,String> kv in requestData)
                         {
                             this.ItemProperty.RequestData.Add(kv.Key, kv.Value);
                         }
@@ -206,7 +206,7 @@ namespace AmazonCheck
                 {
                     if (reader2 != null)
                     {
-                        (reader2 as IDisposable).Dispose();
+                        reader2.Dispose();
                     }
                 }
                 break;
