@@ -126,8 +126,7 @@ namespace AmazonCheck
         public NewReleasEventArgs(string name, AmazonId id)
         {
             Name = name;
-            AmazonItem item = ItemRoot.GetAmazonItem(id[AmazonIdType.Asin]);
-            NewReleasItem = item;
+            NewReleasItem = ItemRoot.GetAmazonItem(id[AmazonIdType.Asin]);
         }
 
         public AmazonItemBase NewReleasItem

@@ -149,8 +149,7 @@ namespace AmazonCheck
                                             {
                                                 if (reader3.NodeType == XmlNodeType.Element && !reader3.IsEmptyElement)
                                                 {
-                                                    string trName = reader3.Name;
-                                                    switch (trName)
+                                                    switch (reader3.Name)
                                                     {
                                                     case "Asin":
                                                         asin = reader3.ReadString();

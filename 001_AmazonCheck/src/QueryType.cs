@@ -48,8 +48,7 @@ namespace AmazonCheck
         public override string BindingPropertyName { get { return "Text"; } }
         public override Control CreateControl()
         {
-            FormTextBox result = new FormTextBox();
-            return result;
+            return new FormTextBox();
         }
     }
 
@@ -210,8 +209,7 @@ namespace AmazonCheck
         public override string BindingPropertyName { get { return "Checked"; } }
         public override Control CreateControl()
         {
-            FormCheckBox result = new FormCheckBox();
-            return result;
+            return new FormCheckBox();
         }
     }
 
