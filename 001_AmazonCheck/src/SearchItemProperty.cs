@@ -142,8 +142,7 @@ namespace AmazonCheck {
 				if( LastUpdate == DateTime.MinValue ) {
 					return false;
 				}
-				ItemSearchRequest itemSearchRequest = NormalizeItemSearchRequest;
-				switch( itemSearchRequest.Sort ) {
+				switch( NormalizeItemSearchRequest.Sort ) {
 				case "-release-date":
 				case "-orig-rel-date":
 				case "daterank":
