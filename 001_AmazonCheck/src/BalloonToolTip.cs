@@ -14,13 +14,13 @@ namespace AmazonCheck
 		private const int WM_LBUTTONDOWN = 0x0201;
 		private const int WM_TIMER = 0x0113;
 
-		private const int WM_TRACKACTIVATE = 0x0411;
-		private const int WM_TRACKPOSITION = 0x0412;
-		private const int WM_SETMAXTIPWIDTH = 0x0418;
-		private const int WM_UPDATE = 0x041D;
-		private const int WM_SETTITLE = 0x0421;
-		private const int WM_ADDTOOLW = 0x0432;
-		private const int WM_SETTOOLINFOW = 0x0436;
+		private const int TTM_TRACKACTIVATE = 0x0411;
+		private const int TTM_TRACKPOSITION = 0x0412;
+		private const int TTM_SETMAXTIPWIDTH = 0x0418;
+		private const int TTM_UPDATE = 0x041D;
+		private const int TTM_SETTITLEW = 0x0421;
+		private const int TTM_ADDTOOLW = 0x0432;
+		private const int TTM_SETTOOLINFOW = 0x0436;
 
 		private const int TTF_IDISHWND = 0x0001;
 		private const int TTF_SUBCLASS = 0x0010;
@@ -99,7 +99,7 @@ namespace AmazonCheck
 					if (_balloonWindow.Handle != IntPtr.Zero)
 					{
 						_toolInfo.lpszText = this.Text;
-						this.SetTOOLINFO(ref _toolInfo, WM_SETTOOLINFOW);
+						this.SetTOOLINFO(ref _toolInfo, TTM_SETTOOLINFOW);
 						this.Update();
 					}
 				}
@@ -151,7 +151,7 @@ namespace AmazonCheck
 							// 相対
 							_toolInfo.uFlags &= ~TTF_ABSOLUTE;
 						}
-						this.SetTOOLINFO(ref _toolInfo, WM_SETTOOLINFOW);
+						this.SetTOOLINFO(ref _toolInfo, TTM_SETTOOLINFOW);
 					}
 				}
 			}
@@ -182,7 +182,7 @@ namespace AmazonCheck
 					_maxWidth = value;
 					if (_balloonWindow.Handle != IntPtr.Zero)
 					{
-						NativeMethods.SendMessage(_balloonWindow.Handle, WM_SETMAXTIPWIDTH, 0, new IntPtr(_maxWidth));
+						NativeMethods.SendMessage(_balloonWindow.Handle, TTM_SETMAXTIPWIDTH, 0, new IntPtr(_maxWidth));
 						this.Update();
 					}
 				}
@@ -206,7 +206,7 @@ namespace AmazonCheck
 					try
 					{
 						Marshal.StructureToPtr(_toolInfo, lParam, false);
-						NativeMethods.SendMessage(_balloonWindow.Handle, WM_TRACKACTIVATE, _active ? -1 : 0, lParam);
+						NativeMethods.SendMessage(_balloonWindow.Handle, TTM_TRACKACTIVATE, _active ? -1 : 0, lParam);
 					}
 					finally
 					{
@@ -221,8 +221,7 @@ namespace AmazonCheck
 			set
 			{
 				int lParam = NativeMethods.MAKELONG(value.X, value.Y);
-				IntPtr wParam = new IntPtr(lParam);
-				NativeMethods.SendMessage(_balloonWindow.Handle, WM_TRACKPOSITION, 0, wParam);
+				NativeMethods.SendMessage(_balloonWindow.Handle, TTM_TRACKPOSITION, 0, new IntPtr(lParam));
 			}
 		}
 
@@ -325,7 +324,7 @@ namespace AmazonCheck
 				}
 				
 				// ツールチップ追加
-				this.SetTOOLINFO(ref _toolInfo, WM_ADDTOOLW);
+				this.SetTOOLINFO(ref _toolInfo, TTM_ADDTOOLW);
 
 				this.MaxWidth = this.MaxWidth;
 				this.SetTitleAndIcon(this.Title, this.Icon);
@@ -344,7 +343,7 @@ namespace AmazonCheck
 			// 再表示
 			if (_balloonWindow.Handle != IntPtr.Zero)
 			{
-				NativeMethods.SendMessage(_balloonWindow.Handle, WM_UPDATE, 0, IntPtr.Zero);
+				NativeMethods.SendMessage(_balloonWindow.Handle, TTM_UPDATE, 0, IntPtr.Zero);
 			}
 		}
 
@@ -363,7 +362,7 @@ namespace AmazonCheck
 				IntPtr lParam = Marshal.StringToHGlobalAuto(this.Title);
 				try
 				{
-					NativeMethods.SendMessage(_balloonWindow.Handle, WM_SETTITLE, (int)this.Icon, lParam);
+					NativeMethods.SendMessage(_balloonWindow.Handle, TTM_SETTITLEW, (int)this.Icon, lParam);
 				}
 				finally
 				{
