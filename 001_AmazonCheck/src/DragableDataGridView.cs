@@ -9,7 +9,7 @@ namespace AmazonCheck
 	{
 		public event ItemDragEventHandler ItemDrag;
 		private Point _dragPoint = Point.Empty;
-		private Point _previewPoint = Point.Empty;
+		private Point _previousPoint = Point.Empty;
 		private int _keepTime;
 
 		public DragableDataGridView() : base()
@@ -23,16 +23,16 @@ namespace AmazonCheck
 			this.SuspendLayout();
 			// DragableDataGridView
 			this.RowTemplate.Height = 21;
-			this.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.AmazonItemListView_CellMouseDown);
-			this.DragOver += new System.Windows.Forms.DragEventHandler(this.AmazonItemListView_DragOver);
-			this.CellMouseMove += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.AmazonItemListView_CellMouseMove);
-			this.CellMouseUp += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.AmazonItemListView_CellMouseUp);
+			this.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.DragableDataGridView_CellMouseDown);
+			this.DragOver += new System.Windows.Forms.DragEventHandler(this.DragableDataGridView_DragOver);
+			this.CellMouseMove += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.DragableDataGridView_CellMouseMove);
+			this.CellMouseUp += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.DragableDataGridView_CellMouseUp);
 			((System.ComponentModel.ISupportInitialize) (this)).EndInit();
 			this.ResumeLayout(false);
 			
 		}
 
-		private void AmazonItemListView_CellMouseDown(Object sender, DataGridViewCellMouseEventArgs e)
+		private void DragableDataGridView_CellMouseDown(Object sender, DataGridViewCellMouseEventArgs e)
 		{
 			// 右クリックで行選択
 
@@ -54,12 +54,12 @@ namespace AmazonCheck
 			}
 		}
 
-		private void AmazonItemListView_CellMouseUp(Object sender, DataGridViewCellMouseEventArgs e)
+		private void DragableDataGridView_CellMouseUp(Object sender, DataGridViewCellMouseEventArgs e)
 		{
 			_dragPoint = Point.Empty;
 		}
 		
-		private void AmazonItemListView_CellMouseMove(Object sender, DataGridViewCellMouseEventArgs e)
+		private void DragableDataGridView_CellMouseMove(Object sender, DataGridViewCellMouseEventArgs e)
 		{
 			DataGridViewSelectedCellCollection cells = SelectedCells;
 
@@ -84,9 +84,9 @@ namespace AmazonCheck
 			}
 		}
 
-		private void AmazonItemListView_DragOver(Object sender, DragEventArgs e)
+		private void DragableDataGridView_DragOver(Object sender, DragEventArgs e)
 		{
-			if (_previewPoint == this.PointToClient(Cursor.Position))
+			if (_previousPoint == this.PointToClient(Cursor.Position))
 			{
 				if (Environment.TickCount - _keepTime > 500)
 				{
@@ -96,11 +96,11 @@ namespace AmazonCheck
 						int rowIndex = FirstDisplayedScrollingRowIndex;
 						Rectangle rec = GetRowDisplayRectangle(rowIndex, false);
 						Rectangle downRec = new Rectangle(0, this.Height - 30, this.Width, 30);
-						if (rec.Contains(_previewPoint) && rowIndex != 0)
+						if (rec.Contains(_previousPoint) && rowIndex != 0)
 						{
 							FirstDisplayedScrollingRowIndex -= 1;
 						}
-						else if (downRec.Contains(_previewPoint))
+						else if (downRec.Contains(_previousPoint))
 						{
 							if (FirstDisplayedScrollingRowIndex + 1 < Rows.Count)
 							{
@@ -114,7 +114,7 @@ namespace AmazonCheck
 			{
 				_keepTime = Environment.TickCount;
 			}
-			_previewPoint = this.PointToClient(Cursor.Position);
+			_previousPoint = this.PointToClient(Cursor.Position);
 		}
 	}
 }
