@@ -27,10 +27,10 @@ namespace AmazonCheck
                 GetKeyboardState(keyboardState);
                 if (Focused)
                 {
-                    if ((keyboardState[0x28] & 0x80) > 0
-                    || (keyboardState[0x26] & 0x80) > 0
-                    || (keyboardState[0x25] & 0x80) > 0
-                    || (keyboardState[0x27] & 0x80) > 0)
+                    if ((keyboardState[(int)Keys.Down] & 0x80) > 0
+                    || (keyboardState[(int)Keys.Up] & 0x80) > 0
+                    || (keyboardState[(int)Keys.Left] & 0x80) > 0
+                    || (keyboardState[(int)Keys.Right] & 0x80) > 0)
                     {
                         return false;
                     }
@@ -43,7 +43,7 @@ namespace AmazonCheck
         {
             InitializeComponent();
 
-            VerticalScrollBar.MouseCaptureChanged += new EventHandler(vScrollBar1_MouseCaptureChanged);
+            VerticalScrollBar.MouseCaptureChanged += new EventHandler(VerticalScrollBar_MouseCaptureChanged);
         }
 
 private void InitializeComponent() {
@@ -61,8 +61,7 @@ private void InitializeComponent() {
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            Keys kd = e.KeyData;
-            switch (kd)
+            switch (e.KeyData)
             {
                 case Keys.Enter:
                     if (CurrentItemChanged != null)
@@ -103,7 +102,7 @@ private void InitializeComponent() {
             }
         }
 
-        void vScrollBar1_MouseCaptureChanged(object sender, EventArgs e)
+        void VerticalScrollBar_MouseCaptureChanged(object sender, EventArgs e)
         {
             if (!VerticalScrollBar.Capture)
             {
