@@ -27,8 +27,7 @@ namespace AmazonCheck
                 }
                 else
                 {
-                    string tmpValue = list[index];
-                    if (tmpValue != value)
+                    if (list[index] != value)
                     {
                         list[index] = value;
                         CallPropertyChangedEvent(index);
@@ -43,7 +42,7 @@ namespace AmazonCheck
             {
                 if (_propertyChanged == null || _propertyChanged.GetInvocationList().Length == 0)
                 {
-                    iNotify.PropertyChanged += PropertyChangedEventHandler;
+                    iNotify.PropertyChanged += iNotify_PropertyChanged;
                 }
                 _propertyChanged += value;
             }
@@ -52,12 +51,12 @@ namespace AmazonCheck
                 _propertyChanged -= value;
                 if (_propertyChanged == null || _propertyChanged.GetInvocationList().Length == 0)
                 {
-                    iNotify.PropertyChanged -= PropertyChangedEventHandler;
+                    iNotify.PropertyChanged -= iNotify_PropertyChanged;
                 }
             }
         }
         private PropertyChangedEventHandler _propertyChanged;
-        private void PropertyChangedEventHandler(object sender, PropertyChangedEventArgs e)
+        private void iNotify_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == index)
             {
@@ -68,11 +67,11 @@ namespace AmazonCheck
 
         #region ローカルメソッド
 
-        public BindingProxy(Dictionary<string,string> l,string i,INotifyPropertyChanged n)
+        public BindingProxy(Dictionary<string,string> dictionary,string key,INotifyPropertyChanged notifier)
         {
-            list = l;
-            index = i;
-            iNotify = n;
+            list = dictionary;
+            index = key;
+            iNotify = notifier;
         }
 
         /// <summary>
