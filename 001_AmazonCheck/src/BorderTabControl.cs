@@ -21,13 +21,13 @@ namespace AmazonCheck
                         {
                             if (TabPages.Count > 0)
                             {
-                                Rectangle rct = new Rectangle(ClientRectangle.X-1,
+                                Rectangle tabStripRect = new Rectangle(ClientRectangle.X-1,
                                 ClientRectangle.Y - 1, ClientRectangle.Width + 1, TabPages[0].Top);
-                                ControlPaint.DrawBorder3D(g, rct);
+                                ControlPaint.DrawBorder3D(g, tabStripRect);
                             }
-                            Rectangle rct2 = new Rectangle(ClientRectangle.X-1,
+                            Rectangle borderRect = new Rectangle(ClientRectangle.X-1,
                                 ClientRectangle.Y-1, ClientRectangle.Width+1, ClientRectangle.Height + 1);
-                            ControlPaint.DrawBorder3D(g, rct2);
+                            ControlPaint.DrawBorder3D(g, borderRect);
                         }
                         finally
                         {
