@@ -60,38 +60,38 @@ namespace AmazonCheck
 								int? lowestRefurbishedPrice = null;
 								int? lowestCollectiblePrice = null;
 								System.DateTime lastUpdate = System.DateTime.MinValue;
-								using (XmlReader reader2 = Subtree.ReadSubtree())
+								using (XmlReader itemReader = Subtree.ReadSubtree())
 								{
-									while (reader2.Read())
+									while (itemReader.Read())
 									{
-										if (reader2.NodeType == XmlNodeType.Element)
+										if (itemReader.NodeType == XmlNodeType.Element)
 										{
-											if (reader2.IsEmptyElement) continue;
-											switch (reader2.Name)
+											if (itemReader.IsEmptyElement) continue;
+											switch (itemReader.Name)
 											{
 												case "Asin":
-													asin = reader2.ReadString();
+													asin = itemReader.ReadString();
 													break;
 												case "SellingPrice":
-													sellingPrice = int.Parse(reader2.ReadString());
+													sellingPrice = int.Parse(itemReader.ReadString());
 													break;
 												case "Stock":
-													stock = reader2.ReadString();
+													stock = itemReader.ReadString();
 													break;
 												case "LowestNewPrice":
-													lowestNewPrice = int.Parse(reader2.ReadString());
+													lowestNewPrice = int.Parse(itemReader.ReadString());
 													break;
 												case "LowestUsedPrice":
-													lowestUsedPrice = int.Parse(reader2.ReadString());
+													lowestUsedPrice = int.Parse(itemReader.ReadString());
 													break;
 												case "LowestRefurbishedPrice":
-													lowestRefurbishedPrice = int.Parse(reader2.ReadString());
+													lowestRefurbishedPrice = int.Parse(itemReader.ReadString());
 													break;
 												case "LowestCollectiblePrice":
-													lowestCollectiblePrice = int.Parse(reader2.ReadString());
+													lowestCollectiblePrice = int.Parse(itemReader.ReadString());
 													break;
 												case "LastUpdate":
-													lastUpdate = System.DateTime.Parse(reader2.ReadString());
+													lastUpdate = System.DateTime.Parse(itemReader.ReadString());
 													break;
 												default:
 													break;
