@@ -148,8 +148,8 @@ namespace AmazonCheck
         private ToolStripButton toolStripButton_Save;
         private AmazonItemListView dataGridView1;
         private ItemLookupPanel itemLookupPanel_Second;
-        private ToolStripMenuItem toolStripMenuItem1;
-        private ToolStripMenuItem toolStripMenuItem2;
+        private ToolStripMenuItem toolStripMenuItem_CountUpSort;
+        private ToolStripMenuItem toolStripMenuItem_CountDownSort;
         private ToolStripSeparator toolStripSeparator4;
         private ToolStripMenuItem toolStripMenuItem_AddGoodsFolder;
         private ToolStripSeparator toolStripSeparator5;
@@ -203,7 +203,7 @@ namespace AmazonCheck
         private BindingSource bindingSource_AmazonItem;
         private DataColumn dataColumn11;
         private DataColumn dataColumn12;
-        private ToolStripButton toolStripButton_Ignole;
+        private ToolStripButton toolStripButton_Ignore;
         private DataGridViewButtonColumn Column_Image;
         private DataGridViewTextBoxColumn titleDataGridViewTextBoxColumn;
         private DataGridViewTextBoxColumn createrDataGridViewTextBoxColumn;
@@ -270,7 +270,7 @@ namespace AmazonCheck
             this.toolStripButton_Cart = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_Page = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_Copy = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton_Ignole = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_Ignore = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_Delete = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator11 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripButton_Amazon = new System.Windows.Forms.ToolStripButton();
@@ -294,8 +294,8 @@ namespace AmazonCheck
             this.toolStripMenuItem_UpSort = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem_DownSort = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CountUpSort = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CountDownSort = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator9 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripMenuItem_TypeSort = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem_UpdateCheck = new System.Windows.Forms.ToolStripMenuItem();
@@ -493,7 +493,7 @@ namespace AmazonCheck
             this.toolStripButton_Cart,
             this.toolStripButton_Page,
             this.toolStripButton_Copy,
-            this.toolStripButton_Ignole,
+            this.toolStripButton_Ignore,
             this.toolStripButton_Delete,
             this.toolStripSeparator11,
             this.toolStripButton_Amazon,
@@ -733,16 +733,16 @@ namespace AmazonCheck
             this.toolStripButton_Copy.Text = "選択中の項目のコピー(&C)";
             this.toolStripButton_Copy.Click += new System.EventHandler(this.toolStripButton_Copy_Click);
             // 
-            // toolStripButton_Ignole
+            // toolStripButton_Ignore
             // 
-            this.toolStripButton_Ignole.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton_Ignole.Enabled = false;
-            this.toolStripButton_Ignole.Image = global::AmazonCheck.Properties.Resources.kesigomu;
-            this.toolStripButton_Ignole.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.toolStripButton_Ignole.Name = "toolStripButton_Ignole";
-            this.toolStripButton_Ignole.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButton_Ignole.Text = "選択中の商品の無視";
-            this.toolStripButton_Ignole.Click += new System.EventHandler(this.toolStripButton_Ignole_Click);
+            this.toolStripButton_Ignore.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.toolStripButton_Ignore.Enabled = false;
+            this.toolStripButton_Ignore.Image = global::AmazonCheck.Properties.Resources.kesigomu;
+            this.toolStripButton_Ignore.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.toolStripButton_Ignore.Name = "toolStripButton_Ignore";
+            this.toolStripButton_Ignore.Size = new System.Drawing.Size(23, 22);
+            this.toolStripButton_Ignore.Text = "選択中の商品の無視";
+            this.toolStripButton_Ignore.Click += new System.EventHandler(this.toolStripButton_Ignore_Click);
             // 
             // toolStripButton_Delete
             // 
@@ -968,8 +968,8 @@ namespace AmazonCheck
             this.toolStripMenuItem_UpSort,
             this.toolStripMenuItem_DownSort,
             this.toolStripSeparator4,
-            this.toolStripMenuItem1,
-            this.toolStripMenuItem2,
+            this.toolStripMenuItem_CountUpSort,
+            this.toolStripMenuItem_CountDownSort,
             this.toolStripSeparator9,
             this.toolStripMenuItem_TypeSort});
             this.toolStripMenuItem_Sort.Name = "toolStripMenuItem_Sort";
@@ -997,21 +997,21 @@ namespace AmazonCheck
             this.toolStripSeparator4.Name = "toolStripSeparator4";
             this.toolStripSeparator4.Size = new System.Drawing.Size(206, 6);
             // 
-            // toolStripMenuItem1
+            // toolStripMenuItem_CountUpSort
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(209, 22);
-            this.toolStripMenuItem1.Tag = "CountUpSort";
-            this.toolStripMenuItem1.Text = "検索件数の昇順で整頓(&V)";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.toolStripMenuItem_CountUpSort.Name = "toolStripMenuItem_CountUpSort";
+            this.toolStripMenuItem_CountUpSort.Size = new System.Drawing.Size(209, 22);
+            this.toolStripMenuItem_CountUpSort.Tag = "CountUpSort";
+            this.toolStripMenuItem_CountUpSort.Text = "検索件数の昇順で整頓(&V)";
+            this.toolStripMenuItem_CountUpSort.Click += new System.EventHandler(this.toolStripMenuItem_CountUpSort_Click);
             // 
-            // toolStripMenuItem2
+            // toolStripMenuItem_CountDownSort
             // 
-            this.toolStripMenuItem2.Name = "toolStripMenuItem2";
-            this.toolStripMenuItem2.Size = new System.Drawing.Size(209, 22);
-            this.toolStripMenuItem2.Tag = "CountDownSort";
-            this.toolStripMenuItem2.Text = "検索件数の降順で整頓(&W)";
-            this.toolStripMenuItem2.Click += new System.EventHandler(this.toolStripMenuItem2_Click);
+            this.toolStripMenuItem_CountDownSort.Name = "toolStripMenuItem_CountDownSort";
+            this.toolStripMenuItem_CountDownSort.Size = new System.Drawing.Size(209, 22);
+            this.toolStripMenuItem_CountDownSort.Tag = "CountDownSort";
+            this.toolStripMenuItem_CountDownSort.Text = "検索件数の降順で整頓(&W)";
+            this.toolStripMenuItem_CountDownSort.Click += new System.EventHandler(this.toolStripMenuItem_CountDownSort_Click);
             // 
             // toolStripSeparator9
             // 
@@ -2315,7 +2315,7 @@ namespace AmazonCheck
             ListItem_Delete();
         }
 
-        private void toolStripButton_Ignole_Click(object sender, EventArgs e)
+        private void toolStripButton_Ignore_Click(object sender, EventArgs e)
         {
             ListItem_Ignore();
         }
@@ -2979,12 +2979,12 @@ namespace AmazonCheck
             SortRequest(TreeViewItemComparer.SortMode.Down);
         }
 
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void toolStripMenuItem_CountUpSort_Click(object sender, EventArgs e)
         {
             SortRequest(TreeViewItemComparer.SortMode.CountUp);
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void toolStripMenuItem_CountDownSort_Click(object sender, EventArgs e)
         {
             SortRequest(TreeViewItemComparer.SortMode.CountDown);
         }
@@ -3850,7 +3850,7 @@ namespace AmazonCheck
             toolStripButton_Page.Enabled = (iTem != null && !string.IsNullOrEmpty(iTem.DetailPageURL));
             toolStripButton_Copy.Enabled = iTem != null;
             toolStripButton_Delete.Enabled = iTem != null;
-            toolStripButton_Ignole.Enabled = iTem != null;
+            toolStripButton_Ignore.Enabled = iTem != null;
         }
 
         private void SetControlState_CurrentRequestItem()
