@@ -862,7 +862,7 @@ namespace AmazonCheck
             // splitContainer_Left.Panel2
             // 
             this.splitContainer_Left.Panel2.Controls.Add(this.itemLookupPanel_First);
-            this.splitContainer_Left.Panel2.VisibleChanged += new System.EventHandler(this.splitContainer3_VisibleChanged);
+            this.splitContainer_Left.Panel2.VisibleChanged += new System.EventHandler(this.splitContainer_Left_Panel2_VisibleChanged);
             this.splitContainer_Left.Size = new System.Drawing.Size(200, 313);
             this.splitContainer_Left.SplitterDistance = 116;
             this.splitContainer_Left.TabIndex = 2;
@@ -1220,12 +1220,12 @@ namespace AmazonCheck
             // splitContainer_Right.Panel1
             // 
             this.splitContainer_Right.Panel1.Controls.Add(this.itemLookupPanel_Second);
-            this.splitContainer_Right.Panel1.VisibleChanged += new System.EventHandler(this.splitContainer2_VisibleChanged1);
+            this.splitContainer_Right.Panel1.VisibleChanged += new System.EventHandler(this.splitContainer_Right_Panel1_VisibleChanged);
             // 
             // splitContainer_Right.Panel2
             // 
             this.splitContainer_Right.Panel2.Controls.Add(this.dataGridView1);
-            this.splitContainer_Right.Panel2.VisibleChanged += new System.EventHandler(this.splitContainer2_VisibleChanged2);
+            this.splitContainer_Right.Panel2.VisibleChanged += new System.EventHandler(this.splitContainer_Right_Panel2_VisibleChanged);
             this.splitContainer_Right.Size = new System.Drawing.Size(443, 207);
             this.splitContainer_Right.SplitterDistance = 106;
             this.splitContainer_Right.TabIndex = 1;
@@ -1946,7 +1946,7 @@ namespace AmazonCheck
                 this.WindowState = FormWindowState.Maximized;
             }
 
-            RequestEditetrHorizontal = _option.RequestEditetrHorizontal;
+            RequestEditorHorizontal = _option.RequestEditetrHorizontal;
 
             ItemLookupView2Horizontal = _option.ItemLookupView2Horizontal;
             ItemLookupView2Visible = _option.ItemLookupView2Visible;
@@ -1992,7 +1992,7 @@ namespace AmazonCheck
             _option.Location = WindowState == FormWindowState.Normal ? Location : RestoreBounds.Location;
             _option.Maximized = WindowState == FormWindowState.Maximized;
 
-            _option.RequestEditetrHorizontal = RequestEditetrHorizontal;
+            _option.RequestEditetrHorizontal = RequestEditorHorizontal;
 
             _option.ItemLookupView2Horizontal = ItemLookupView2Horizontal;
             _option.ItemLookupView2Visible = ItemLookupView2Visible;
@@ -2352,7 +2352,7 @@ namespace AmazonCheck
 
         private void toolStripButton_EditerSpliter_Click(object sender, EventArgs e)
         {
-            RequestEditetrHorizontal = !RequestEditetrHorizontal;
+            RequestEditorHorizontal = !RequestEditorHorizontal;
         }
 
         private void toolStripButton_Edit_Click(object sender, EventArgs e)
@@ -2386,7 +2386,7 @@ namespace AmazonCheck
             }
         }
 
-        private bool RequestEditetrHorizontal
+        private bool RequestEditorHorizontal
         {
             get
             {
@@ -2394,7 +2394,7 @@ namespace AmazonCheck
             }
             set
             {
-                if (RequestEditetrHorizontal != value)
+                if (RequestEditorHorizontal != value)
                 {
                     int save = this.requestEditor1.SplitterDistance;
                     splitContainer_Search.Orientation = value ? Orientation.Horizontal : Orientation.Vertical;
@@ -3068,7 +3068,7 @@ namespace AmazonCheck
 
             if (ListMode == 0)
             {
-                DrowThumbnail(e.Graphics, !string.IsNullOrEmpty(path), paintRect);
+                DrawThumbnail(e.Graphics, !string.IsNullOrEmpty(path), paintRect);
                 return;
             }
             else
@@ -3128,11 +3128,11 @@ namespace AmazonCheck
                     row.Height = row.Height > item.Image.Height ? row.Height : item.Image.Height;
                     Column_Image.Width = Column_Image.Width > item.Image.Width ? Column_Image.Width : item.Image.Width;
 
-                    CenterDrowImage(e.Graphics, item.Image, paintRect);
+                    CenterDrawImage(e.Graphics, item.Image, paintRect);
                 }
                 else
                 {
-                    DrowThumbnail(e.Graphics, !string.IsNullOrEmpty(path), paintRect);
+                    DrawThumbnail(e.Graphics, !string.IsNullOrEmpty(path), paintRect);
                 }
 
                 //未作成、未定項目は次の行を再描画
@@ -3230,15 +3230,15 @@ namespace AmazonCheck
             return false;
         }
 
-        private void DrowThumbnail(Graphics g, bool isThumbnail, Rectangle rect)
+        private void DrawThumbnail(Graphics g, bool isThumbnail, Rectangle rect)
         {
             if (_enableJacketImage == null)
             {
                 _enableJacketImage = Properties.Resources.Control_PictureBox;
             }
-            if (_disbleJacketImage == null)
+            if (_disableJacketImage == null)
             {
-                _disbleJacketImage = Properties.Resources.Control_PictureBoxShadow;
+                _disableJacketImage = Properties.Resources.Control_PictureBoxShadow;
             }
 
             Point pos = new Point();
@@ -3250,15 +3250,15 @@ namespace AmazonCheck
             }
             else
             {
-                g.DrawImage(_disbleJacketImage, pos);
+                g.DrawImage(_disableJacketImage, pos);
             }
         }
 
         private System.Drawing.Image _enableJacketImage;
 
-        private System.Drawing.Image _disbleJacketImage;
+        private System.Drawing.Image _disableJacketImage;
 
-        private void CenterDrowImage(Graphics g, System.Drawing.Image image, Rectangle rect)
+        private void CenterDrawImage(Graphics g, System.Drawing.Image image, Rectangle rect)
         {
             float ratio;
             float widthRatio = (float)rect.Width / (float)image.Size.Width;
@@ -3825,16 +3825,16 @@ namespace AmazonCheck
 
         #region 情報パネル表示遅延処理用
 
-        private void splitContainer3_VisibleChanged(object sender, EventArgs e)
+        private void splitContainer_Left_Panel2_VisibleChanged(object sender, EventArgs e)
         {
             itemLookupPanel_First.SuspendView = splitContainer_Left.Panel2Collapsed;
         }
 
-        private void splitContainer2_VisibleChanged1(object sender, EventArgs e)
+        private void splitContainer_Right_Panel1_VisibleChanged(object sender, EventArgs e)
         {
         }
 
-        private void splitContainer2_VisibleChanged2(object sender, EventArgs e)
+        private void splitContainer_Right_Panel2_VisibleChanged(object sender, EventArgs e)
         {
             itemLookupPanel_Second.SuspendView = splitContainer_Right.Panel2Collapsed;
 
