@@ -1676,13 +1676,13 @@ namespace AmazonCheck
                     return;
                 }
 
-                object t = this;
-                AmazonSearchManager.Instance.CancelRequest(t);
+                object key = this;
+                AmazonSearchManager.Instance.CancelRequest(key);
                 AmazonSearchManager.Instance.ItemLookupRequest(_itemLookUpAsin.Asin
                                                               ,new string[] { "Large", "OfferFull" }
                                                               ,ItemLookupComplete
                                                               ,new object[] { value }
-                                                              ,t
+                                                              ,key
                                                               );
             }
         }
@@ -1776,8 +1776,7 @@ namespace AmazonCheck
                     return;
                 }
                 requestEditorModified = value;
-                ItemBase base_ = this.SelectRequest;
-                if (requestEditorModified && base_ is RequestItem)
+                if (requestEditorModified && this.SelectRequest is RequestItem)
                 {
                     this.toolStripButton_Save.Enabled = true;
                 }
@@ -2020,9 +2019,9 @@ namespace AmazonCheck
             _option.Ignore = Ignore;
         }
 
-        private void _option_PropertyChanged(object sender_, PropertyChangedEventArgs e_)
+        private void _option_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            switch (e_.PropertyName)
+            switch (e.PropertyName)
             {
                 case "MaxSearchMarketCount":
                     itemLookupPanel_Second.MaxSearchMarketCount
@@ -2211,8 +2210,7 @@ namespace AmazonCheck
             {
                 case ListChangedType.ItemAdded:
                     {
-                        AmazonItemBase item = list[e.NewIndex];
-                        this.InsertDataTable(e.NewIndex, item);
+                        this.InsertDataTable(e.NewIndex, list[e.NewIndex]);
                         break;
                     }
                 case ListChangedType.ItemChanged:
@@ -2553,7 +2551,7 @@ namespace AmazonCheck
                         {
                             return;
                         }
-                        if ("0.78" != e_.Version)
+                        if (AmazonCheckOption.CurrentVersion != e_.Version)
                         {
                             this.Text += string.Format("    最新のバージョン{0}がリリースされています｡", e_.Version);
                         }
@@ -3409,11 +3407,11 @@ namespace AmazonCheck
                 RequestItem ri = this.SelectRequest as RequestItem;
                 if (ri != null)
                 {
-                    var sd = ri.ItemProperty.RequestData;
+                    var requestData = ri.ItemProperty.RequestData;
                     string sort = string.Empty;
-                    if (sd.ContainsKey("Sort"))
+                    if (requestData.ContainsKey("Sort"))
                     {
-                        sort = sd["Sort"];
+                        sort = requestData["Sort"];
                     }
                     switch (sort)
                     {
@@ -3845,12 +3843,12 @@ namespace AmazonCheck
 
         private void SetControlState_CurrentAmazonItem()
         {
-            AmazonItemBase iTem = SelectAmazonItem;
-            toolStripButton_Cart.Enabled = iTem != null;
-            toolStripButton_Page.Enabled = (iTem != null && !string.IsNullOrEmpty(iTem.DetailPageURL));
-            toolStripButton_Copy.Enabled = iTem != null;
-            toolStripButton_Delete.Enabled = iTem != null;
-            toolStripButton_Ignore.Enabled = iTem != null;
+            AmazonItemBase item = SelectAmazonItem;
+            toolStripButton_Cart.Enabled = item != null;
+            toolStripButton_Page.Enabled = (item != null && !string.IsNullOrEmpty(item.DetailPageURL));
+            toolStripButton_Copy.Enabled = item != null;
+            toolStripButton_Delete.Enabled = item != null;
+            toolStripButton_Ignore.Enabled = item != null;
         }
 
         private void SetControlState_CurrentRequestItem()
