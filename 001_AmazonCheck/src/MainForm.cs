@@ -128,7 +128,7 @@ namespace AmazonCheck
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_AddRequest;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_AddGroup;
         private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel_ItemCount;
-        private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
+        private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel_Status;
         private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel_Message;
         private System.Windows.Forms.SplitContainer splitContainer_Left;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip_List;
@@ -142,7 +142,7 @@ namespace AmazonCheck
         private ToolStripButton toolStripButton_Amazon;
         private ToolStripMenuItem toolStripMenuItem_Cart;
         private SplitContainer splitContainer_Search;
-        private ToolStrip toolStrip1;
+        private ToolStrip toolStrip_Editor;
         private ToolStripButton toolStripButton_SearchEditer;
         private ToolStripButton toolStripButton_New;
         private ToolStripButton toolStripButton_Save;
@@ -278,7 +278,7 @@ namespace AmazonCheck
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.toolStripStatusLabel_ItemCount = new System.Windows.Forms.ToolStripStatusLabel();
             this.toolStripStatusLabel_Update = new System.Windows.Forms.ToolStripStatusLabel();
-            this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
+            this.toolStripStatusLabel_Status = new System.Windows.Forms.ToolStripStatusLabel();
             this.toolStripStatusLabel_Message = new System.Windows.Forms.ToolStripStatusLabel();
             this.splitContainer_Center = new System.Windows.Forms.SplitContainer();
             this.splitContainer_Left = new System.Windows.Forms.SplitContainer();
@@ -310,7 +310,7 @@ namespace AmazonCheck
             this.itemLookupPanel_First = new ItemLookupPanel();
             this.splitContainer_Search = new System.Windows.Forms.SplitContainer();
             this.requestEditor1 = new RequestEditor();
-            this.toolStrip1 = new System.Windows.Forms.ToolStrip();
+            this.toolStrip_Editor = new System.Windows.Forms.ToolStrip();
             this.toolStripButton_SearchEditer = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_SearchEditerCancel = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator12 = new System.Windows.Forms.ToolStripSeparator();
@@ -367,7 +367,7 @@ namespace AmazonCheck
             this.splitContainer_Search.Panel1.SuspendLayout();
             this.splitContainer_Search.Panel2.SuspendLayout();
             this.splitContainer_Search.SuspendLayout();
-            this.toolStrip1.SuspendLayout();
+            this.toolStrip_Editor.SuspendLayout();
             this.splitContainer_Right.Panel1.SuspendLayout();
             this.splitContainer_Right.Panel2.SuspendLayout();
             this.splitContainer_Right.SuspendLayout();
@@ -786,7 +786,7 @@ namespace AmazonCheck
             this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripStatusLabel_ItemCount,
             this.toolStripStatusLabel_Update,
-            this.toolStripStatusLabel1,
+            this.toolStripStatusLabel_Status,
             this.toolStripStatusLabel_Message});
             this.statusStrip1.Location = new System.Drawing.Point(0, 362);
             this.statusStrip1.Name = "statusStrip1";
@@ -813,14 +813,14 @@ namespace AmazonCheck
             this.toolStripStatusLabel_Update.Text = "最終更新 : 2007/04/06 01:23";
             this.toolStripStatusLabel_Update.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // toolStripStatusLabel1
+            // toolStripStatusLabel_Status
             // 
-            this.toolStripStatusLabel1.BorderSides = System.Windows.Forms.ToolStripStatusLabelBorderSides.All;
-            this.toolStripStatusLabel1.BorderStyle = System.Windows.Forms.Border3DStyle.Sunken;
-            this.toolStripStatusLabel1.Image = global::AmazonCheck.Properties.Resources.status_stop;
-            this.toolStripStatusLabel1.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.toolStripStatusLabel1.Name = "toolStripStatusLabel1";
-            this.toolStripStatusLabel1.Size = new System.Drawing.Size(49, 17);
+            this.toolStripStatusLabel_Status.BorderSides = System.Windows.Forms.ToolStripStatusLabelBorderSides.All;
+            this.toolStripStatusLabel_Status.BorderStyle = System.Windows.Forms.Border3DStyle.Sunken;
+            this.toolStripStatusLabel_Status.Image = global::AmazonCheck.Properties.Resources.status_stop;
+            this.toolStripStatusLabel_Status.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.toolStripStatusLabel_Status.Name = "toolStripStatusLabel_Status";
+            this.toolStripStatusLabel_Status.Size = new System.Drawing.Size(49, 17);
             // 
             // toolStripStatusLabel_Message
             // 
@@ -1129,7 +1129,7 @@ namespace AmazonCheck
             // splitContainer_Search.Panel1
             // 
             this.splitContainer_Search.Panel1.Controls.Add(this.requestEditor1);
-            this.splitContainer_Search.Panel1.Controls.Add(this.toolStrip1);
+            this.splitContainer_Search.Panel1.Controls.Add(this.toolStrip_Editor);
             // 
             // splitContainer_Search.Panel2
             // 
@@ -1151,19 +1151,19 @@ namespace AmazonCheck
             this.requestEditor1.FormEnter += new System.EventHandler(this.requestEditor1_FormEnter);
             this.requestEditor1.ModifiedChanged += new System.EventHandler(this.requestEditor1_ModifiedChanged);
             // 
-            // toolStrip1
+            // toolStrip_Editor
             // 
-            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStrip_Editor.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripButton_SearchEditer,
             this.toolStripButton_SearchEditerCancel,
             this.toolStripSeparator12,
             this.toolStripButton_New,
             this.toolStripButton_Save});
-            this.toolStrip1.Location = new System.Drawing.Point(0, 0);
-            this.toolStrip1.Name = "toolStrip1";
-            this.toolStrip1.Size = new System.Drawing.Size(443, 25);
-            this.toolStrip1.TabIndex = 0;
-            this.toolStrip1.Text = "toolStrip1";
+            this.toolStrip_Editor.Location = new System.Drawing.Point(0, 0);
+            this.toolStrip_Editor.Name = "toolStrip_Editor";
+            this.toolStrip_Editor.Size = new System.Drawing.Size(443, 25);
+            this.toolStrip_Editor.TabIndex = 0;
+            this.toolStrip_Editor.Text = "toolStrip1";
             // 
             // toolStripButton_SearchEditer
             // 
@@ -1583,8 +1583,8 @@ namespace AmazonCheck
             this.splitContainer_Search.Panel1.PerformLayout();
             this.splitContainer_Search.Panel2.ResumeLayout(false);
             this.splitContainer_Search.ResumeLayout(false);
-            this.toolStrip1.ResumeLayout(false);
-            this.toolStrip1.PerformLayout();
+            this.toolStrip_Editor.ResumeLayout(false);
+            this.toolStrip_Editor.PerformLayout();
             this.splitContainer_Right.Panel1.ResumeLayout(false);
             this.splitContainer_Right.Panel2.ResumeLayout(false);
             this.splitContainer_Right.ResumeLayout(false);
@@ -1921,7 +1921,7 @@ namespace AmazonCheck
 
             if (AmazonSearchManager.Instance.IsSearch)
             {
-                toolStripStatusLabel1.Image = Properties.Resources.status_anim;
+                toolStripStatusLabel_Status.Image = Properties.Resources.status_anim;
             }
 
             itemLookupPanel_Second.Cart = this._rootRequest.Cart;
@@ -2521,7 +2521,7 @@ namespace AmazonCheck
         {
             try
             {
-                toolStripStatusLabel1.Image = Properties.Resources.status_anim;
+                toolStripStatusLabel_Status.Image = Properties.Resources.status_anim;
             }
             catch (Exception) { }
         }
@@ -2581,7 +2581,7 @@ namespace AmazonCheck
         {
             try
             {
-                toolStripStatusLabel1.Image = Properties.Resources.status_stop;
+                toolStripStatusLabel_Status.Image = Properties.Resources.status_stop;
             }
             catch (Exception) { }
         }
