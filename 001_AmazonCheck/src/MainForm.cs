@@ -3672,7 +3672,7 @@ namespace AmazonCheck
         {
             if (requestEditor1.Modified)
             {
-                SearchItemProperty p = requestEditor1.ModifiProperty;
+                SearchItemProperty p = requestEditor1.ModifiedProperty;
                 requestEditor1.SourceProperty = p;
                 CurrentListItem = p;
             }
@@ -3722,14 +3722,14 @@ namespace AmazonCheck
             SearchItemProperty param;
             if (requestEditor1.Modified)
             {
-                param = requestEditor1.ModifiProperty;
+                param = requestEditor1.ModifiedProperty;
             }
             else
             {
                 param = CurrentListItem as SearchItemProperty;
                 if (param == null)
                 {
-                    param = requestEditor1.ModifiProperty;
+                    param = requestEditor1.ModifiedProperty;
                 }
                 else
                 {
@@ -3764,7 +3764,7 @@ namespace AmazonCheck
             SearchItemProperty param;
             if (requestEditor1.Modified)
             {
-                param = requestEditor1.ModifiProperty;
+                param = requestEditor1.ModifiedProperty;
             }
             else
             {

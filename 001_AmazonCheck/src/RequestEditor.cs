@@ -139,7 +139,7 @@ namespace AmazonCheck
 
         /// <summary>編集された条件(選択中のジャンルと、空でない項目の値)の新しい SearchItemProperty</summary>
         [Browsable(false)]
-        public SearchItemProperty ModifiProperty
+        public SearchItemProperty ModifiedProperty
         {
             get
             {

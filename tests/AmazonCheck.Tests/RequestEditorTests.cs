@@ -6,10 +6,10 @@ namespace AmazonCheck.Tests
 {
     public class RequestEditorTests
     {
-        // 保存済みのリクエストを読み込み、項目とジャンルを変えると、ModifiProperty が両方を検索条件に運ぶ。
+        // 保存済みのリクエストを読み込み、項目とジャンルを変えると、ModifiedProperty が両方を検索条件に運ぶ。
         // (ジャンルは子ジャンルの取得が走らない確定済みのものを使う)
         [Fact]
-        public void ModifiPropertyCarriesEditedFieldAndCategory()
+        public void ModifiedPropertyCarriesEditedFieldAndCategory()
         {
             // RequestItem.LoadXmlInstance と同じく BrowseNode と SearchIndex からジャンルを得る
             SearchItemProperty saved = new SearchItemProperty();
@@ -38,7 +38,7 @@ namespace AmazonCheck.Tests
                 Assert.Equal(1, modifiedChanged);
                 // すべての商品にはキーワードだけがある: キーワードは残り、ソートは消える
                 Assert.Equal("Let It Be", editor.FirstControl.Text);
-                ItemSearchRequest request = editor.ModifiProperty.NormalizeItemSearchRequest;
+                ItemSearchRequest request = editor.ModifiedProperty.NormalizeItemSearchRequest;
                 Assert.Equal("Blended", request.SearchIndex);
                 Assert.Equal("Let It Be", request.Keywords);
                 Assert.Null(request.Sort);
@@ -59,7 +59,7 @@ namespace AmazonCheck.Tests
                 Control field = editor.FirstControl;
                 field.Text = "Abbey Road";
 
-                editor.SourceProperty = editor.ModifiProperty;
+                editor.SourceProperty = editor.ModifiedProperty;
 
                 Assert.False(editor.Modified);
                 Assert.Same(field, editor.FirstControl);
