@@ -91,7 +91,7 @@ namespace AmazonCheck
             this.tabControl1.SelectedIndex = 0;
             this.tabControl1.Size = new System.Drawing.Size(228, 313);
             this.tabControl1.TabIndex = 0;
-            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabPage_SelectedIndexChanged);
+            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
             this.tabPageImage.Controls.Add(this.pictureViewer1);
             this.tabPageImage.Location = new System.Drawing.Point(4, 24);
             this.tabPageImage.Name = "tabPageImage";

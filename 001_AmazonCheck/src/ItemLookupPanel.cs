@@ -27,7 +27,7 @@ namespace AmazonCheck
             UpdateView();
         }
 
-        private void tabPage_SelectedIndexChanged(object sender, EventArgs e)
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
         {
             UpdateView();
         }
