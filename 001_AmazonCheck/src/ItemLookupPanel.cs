@@ -946,9 +946,9 @@ namespace AmazonCheck
 
         private static string MatchEvaluator(System.Text.RegularExpressions.Match match)
         {
-            string t = match.Value.TrimStart(new char[] { '\r', ' ', '<', '>' });
-            t = t.TrimEnd(new char[] { '\r', ' ', '<', '>', '/' });
-            switch (t)
+            string tag = match.Value.TrimStart(new char[] { '\r', ' ', '<', '>' });
+            tag = tag.TrimEnd(new char[] { '\r', ' ', '<', '>', '/' });
+            switch (tag)
             {
                 case "b":
                     return "◆";
@@ -967,34 +967,34 @@ namespace AmazonCheck
 
         private void bindingSource_Review_CurrentItemChanged(object sender, EventArgs e)
         {
-            String a = string.Empty;
+            String text = string.Empty;
             if (bindingSource_Review.Current != null)
             {
                 AmazonReview i = (AmazonReview)bindingSource_Review.Current;
                 if (i.Content != null)
                 {
-                    a = i.Content;
+                    text = i.Content;
 
                     System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(@"\r?<[a-z\s\/]+>");
 
-                    a = a.Replace("\n", "");
-                    a = re.Replace(a, new System.Text.RegularExpressions.MatchEvaluator(MatchEvaluator));
+                    text = text.Replace("\n", "");
+                    text = re.Replace(text, new System.Text.RegularExpressions.MatchEvaluator(MatchEvaluator));
 
-                    System.Text.StringBuilder st = new System.Text.StringBuilder();
+                    System.Text.StringBuilder stars = new System.Text.StringBuilder();
 
                     if (i.Rating.HasValue)
                     {
                         for (int t = 0; i.Rating != t; t++)
                         {
-                            st.Append("☆");
+                            stars.Append("☆");
                         }
                     }
 
-                    a = string.Format("｢{0}｣\r\n{1}\r\n\r\n{2}", i.Summary, st, a);
+                    text = string.Format("｢{0}｣\r\n{1}\r\n\r\n{2}", i.Summary, stars, text);
                 }
             }
 
-            textBox_Review.Text = a;
+            textBox_Review.Text = text;
         }
 
         #endregion
@@ -1158,18 +1158,18 @@ namespace AmazonCheck
 
         private void bindingSource_Market_CurrentChanged(object sender, EventArgs e)
         {
-            String a = string.Empty;
+            String text = string.Empty;
             if (bindingSource_Market.Current != null)
             {
                 AmazonOffer i = (AmazonOffer)bindingSource_Market.Current;
                 if (i.ConditionNote != null)
                 {
-                    a = i.ConditionNote;
-                    a = a.Replace("\n", "\r\n");
+                    text = i.ConditionNote;
+                    text = text.Replace("\n", "\r\n");
                 }
             }
 
-            textBox_Market.Text = a;
+            textBox_Market.Text = text;
         }
 
         private void Market_OpenItemPage()
@@ -1241,7 +1241,7 @@ namespace AmazonCheck
                 return 0;
             }
 
-            int t = 0;
+            int count = 0;
             if (item.ImageSets != null)
             {
                 foreach (ItemImageSets itemImageSets in item.ImageSets)
@@ -1263,7 +1263,7 @@ namespace AmazonCheck
                         }
                         if (i != null)
                         {
-                            t++;
+                            count++;
                         }
                     }
                 }
@@ -1285,38 +1285,38 @@ namespace AmazonCheck
                 }
                 if (i != null)
                 {
-                    t = 1;
+                    count = 1;
                 }
             }
 
-            return t;
+            return count;
         }
 
         private int GetViewReviewCount(Amazon.Item item)
         {
-            int t = 0;
+            int count = 0;
             if (item != null && item.EditorialReviews != null)
             {
-                t += item.EditorialReviews.Length;
+                count += item.EditorialReviews.Length;
             }
 
             if (item != null && item.CustomerReviews != null && item.CustomerReviews.TotalReviews != null)
             {
-                t += int.Parse(item.CustomerReviews.TotalReviews);
+                count += int.Parse(item.CustomerReviews.TotalReviews);
             }
 
-            return t;
+            return count;
         }
 
         private int GetViewMarketCount(Amazon.Item item)
         {
-            int t = 0;
+            int count = 0;
             if (item != null && item.Offers != null && item.Offers.TotalOffers != null)
             {
-                t += int.Parse(item.Offers.TotalOffers);
+                count += int.Parse(item.Offers.TotalOffers);
             }
 
-            return t;
+            return count;
         }
     }
 }
