@@ -902,8 +902,7 @@ namespace AmazonCheck
             {
                 foreach (EditorialReview xItem in item.EditorialReviews)
                 {
-                    AmazonReview i1 = new AmazonReview(xItem);
-                    _reviewList.Add(i1);
+                    _reviewList.Add(new AmazonReview(xItem));
                 }
             }
 
@@ -914,8 +913,7 @@ namespace AmazonCheck
 
             foreach (Amazon.Review xItem in item.CustomerReviews.Review)
             {
-                AmazonReview i = new AmazonReview(xItem);
-                _reviewList.Add(i);
+                _reviewList.Add(new AmazonReview(xItem));
 
                 if (MaxSearchReviewCount <= _reviewList.Count)
                 {
@@ -1075,8 +1073,7 @@ namespace AmazonCheck
 
             foreach (Amazon.Offer xItem in item.Offers.Offer)
             {
-                AmazonOffer i = new AmazonOffer(item.ASIN, xItem);
-                _offerList.Add(i);
+                _offerList.Add(new AmazonOffer(item.ASIN, xItem));
 
                 if (MaxSearchMarketCount <= _offerList.Count)
                 {
@@ -1192,8 +1189,7 @@ namespace AmazonCheck
             AmazonOffer i = bindingSource_Market.Current as AmazonOffer;
             if (i != null && _cart != null)
             {
-                AmazonId id = i.Id;
-                _cart.View.Add(id);
+                _cart.View.Add(i.Id);
             }
         }
 
@@ -1204,8 +1200,7 @@ namespace AmazonCheck
                 return;
             }
 
-            DataGridViewCell i = dataGridView_Market.SelectedCells[0];
-            string s = i.Value as string;
+            string s = dataGridView_Market.SelectedCells[0].Value as string;
             if (s == null)
             {
                 return;
@@ -1224,8 +1219,7 @@ namespace AmazonCheck
                 return;
             }
 
-            DataGridViewCell i = dataGridView_Data.SelectedCells[0];
-            string s = i.Value as string;
+            string s = dataGridView_Data.SelectedCells[0].Value as string;
             if (s == null)
             {
                 return;
