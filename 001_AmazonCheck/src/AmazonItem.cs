@@ -684,15 +684,15 @@ namespace AmazonCheck
 				{
 					if (value.ImageSets != null)
 					{
-						foreach (Amazon.ItemImageSets ii in value.ImageSets)
+						foreach (Amazon.ItemImageSets itemImageSets in value.ImageSets)
 						{
-							if (ii.ImageSet != null)
+							if (itemImageSets.ImageSet != null)
 							{
-								foreach (Amazon.ImageSet i in ii.ImageSet)
+								foreach (Amazon.ImageSet imageSet in itemImageSets.ImageSet)
 								{
-									if (i.SmallImage != null)
+									if (imageSet.SmallImage != null)
 									{
-										Thumbnail = i.SmallImage.URL;
+										Thumbnail = imageSet.SmallImage.URL;
 										break;
 									}
 								}
