@@ -1656,21 +1656,21 @@ namespace AmazonCheck
             }
         }
 
-        private AmazonItemBase _itemLookUpAsin;
-        private AmazonItemBase ItemLookUpAsin
+        private AmazonItemBase _lookUpItem;
+        private AmazonItemBase LookUpItem
         {
             get
             {
-                return _itemLookUpAsin;
+                return _lookUpItem;
             }
             set
             {
-                if (value == _itemLookUpAsin)
+                if (value == _lookUpItem)
                 {
                     return;
                 }
 
-                _itemLookUpAsin = value;
+                _lookUpItem = value;
                 if (value == null)
                 {
                     return;
@@ -1678,7 +1678,7 @@ namespace AmazonCheck
 
                 object key = this;
                 AmazonSearchManager.Instance.CancelRequest(key);
-                AmazonSearchManager.Instance.ItemLookupRequest(_itemLookUpAsin.Asin
+                AmazonSearchManager.Instance.ItemLookupRequest(_lookUpItem.Asin
                                                               ,new string[] { "Large", "OfferFull" }
                                                               ,ItemLookupComplete
                                                               ,new object[] { value }
@@ -1709,7 +1709,7 @@ namespace AmazonCheck
                     }
                     CurrentList = null;
                 }
-                ItemLookUpAsin = null;
+                LookUpItem = null;
 
                 _currentListItem = value;
                 if (value == null)
@@ -2150,7 +2150,7 @@ namespace AmazonCheck
                 aitem.Item = item;
             }
 
-            if (ItemLookUpAsin == null || item.ASIN != ItemLookUpAsin.Asin)
+            if (LookUpItem == null || item.ASIN != LookUpItem.Asin)
             {
                 if (aitem != null)
                 {
@@ -3020,7 +3020,7 @@ namespace AmazonCheck
 
         private void dataGridView1_CurrentItemChanged(object sender, EventArgs e)
         {
-            ItemLookUpAsin = SelectAmazonItem;
+            LookUpItem = SelectAmazonItem;
         }
 
         private void dataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
@@ -3798,7 +3798,7 @@ namespace AmazonCheck
                 switch (e.ListChangedType)
                 {
                     case ListChangedType.ItemAdded:
-                        ItemLookUpAsin = SelectAmazonItem;
+                        LookUpItem = SelectAmazonItem;
                         break;
                 }
             }

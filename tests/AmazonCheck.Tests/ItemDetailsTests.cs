@@ -102,7 +102,7 @@ namespace AmazonCheck.Tests
             return panel;
         }
 
-        // As MainForm.ItemLookUpAsin and ItemLookupComplete: look the item up and show it; waits for the requests
+        // As MainForm.LookUpItem and ItemLookupComplete: look the item up and show it; waits for the requests
         // the panel starts too (keyed by its grids).
         static List<string> LookUp(ItemLookupPanel panel, string asin, params object[] panelKeys)
         {
