@@ -981,19 +981,19 @@ namespace PictureViewer
         /// <summary>
         /// ロードする
         /// </summary>
-        /// <param name="u"></param>
-        public void Load(string u)
+        /// <param name="url"></param>
+        public void Load(string url)
         {
-            Url = u;
+            Url = url;
         }
 
         /// <summary>
         /// 非同期でロードする
         /// </summary>
-        /// <param name="u"></param>
-        public void LoadAsync(string u)
+        /// <param name="url"></param>
+        public void LoadAsync(string url)
         {
-            this._imageViewItem.Path = u;
+            this._imageViewItem.Path = url;
             this._imageViewItem.CreateImage(false);
         }
 
