@@ -82,7 +82,7 @@ namespace PictureViewer
         // 画像のロード用のImage
         private Image _loadingImage = null;
 
-        // エラー用のIamge
+        // エラー用のImage
         private Image _errorImage = null;
 
         // スムージングの有効

@@ -1021,7 +1021,7 @@ namespace PictureViewer
 			_previousPoint = PointToClient(Cursor.Position);
 		}
 		
-		#region Inernal Method
+		#region Internal Method
 		// 表示されているものに変更があった
 		private void ListChangedEvent(object sender, ListChangedEventArgs e)
 		{
