@@ -51,7 +51,7 @@ namespace AmazonCheck
 
         #region serialize
 
-        public static new XMLSerializable CreateHandler(XmlReader reader)
+        public static XMLSerializable CreateHandler(XmlReader reader)
         {
             switch (reader.Name)
             {
@@ -74,7 +74,7 @@ namespace AmazonCheck
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", 
             "CA1000:DoNotDeclareStaticMembersOnGenericTypes",
             Justification = "Serializerの使い方として、しょうがないかと・・・")]
-        public new static ItemRoot Load(string path)
+        public static ItemRoot Load(string path)
         {
             return Load(path, CreateHandler) as ItemRoot;
         }
