@@ -18,6 +18,10 @@ namespace AmazonCheck.Tests
             Assert.Equal("新規(1)", tree.Nodes[0].Text);
             Assert.Equal("新規", tree.Nodes[1].Text);
             Assert.Equal("新規(2)", tree.Nodes[2].Text);
+
+            tree.AddNode(tree.Nodes, new TreeNode("{新規}"));
+            tree.AddNode(tree.Nodes, new TreeNode("{新規}"));
+            Assert.Equal("{新規}(1)", tree.Nodes[4].Text);
         }
     }
 }
