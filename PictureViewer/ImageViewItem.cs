@@ -237,7 +237,7 @@ namespace PictureViewer
                         res = process.DynamicInvoke(args);
                     }, null);
                     return res;
-                }catch(Exception ex)
+                }catch(InvalidOperationException)
                 {
                     return null;
                 }
@@ -291,7 +291,7 @@ namespace PictureViewer
 
         void ReadCallBack(IAsyncResult result)
         {
-            CallBackState state;
+            CallBackState state = null;
             int count;
             try
             {
@@ -337,6 +337,7 @@ namespace PictureViewer
             }
             catch (Exception ex)
             {
+                if (state != null) state.Dispose();
                 PostCompleted(ex, false, true);
             }
         }
@@ -394,9 +395,9 @@ namespace PictureViewer
             if(Image != null)
             {
                 if (NeedDisposeImage)
-                    item.Image = (Image)Image.Clone();
+                    item.PrivateImage = (Image)Image.Clone();
                 else
-                    item.Image = Image;
+                    item.PrivateImage = Image;
             }
             return item;
         }

@@ -731,7 +731,15 @@ namespace PictureViewer
             {
                 _saveFileName = openFileDialog.FileName;
 
-                this.Image = new Bitmap(openFileDialog.FileName);
+                try
+                {
+                    this.Image = new Bitmap(openFileDialog.FileName);
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.Forms.MessageBox.Show(ex.Message);
+                    return;
+                }
                 this.Invalidate();
             }
         }
@@ -759,6 +767,7 @@ namespace PictureViewer
             Image i = CreateImage(this.Width, this.Height);
 
             if (i != null) System.Windows.Forms.Clipboard.SetDataObject(i, true);
+            if (i != null) i.Dispose();
         }
 
         /// <summary>
@@ -853,13 +862,13 @@ namespace PictureViewer
                 case ImageViewItemState.Error:
                     if (ErrorImage != null)
                     {
-                        g.DrawImage(ErrorImage, new Rectangle(this.Width / 2 - ErrorImage.Width / 2, this.Height / 2 - ErrorImage.Height / 2, ErrorImage.Width, ErrorImage.Height));
+                        g.DrawImage(ErrorImage, new Rectangle(rect.Width / 2 - ErrorImage.Width / 2, rect.Height / 2 - ErrorImage.Height / 2, ErrorImage.Width, ErrorImage.Height));
                     }
                     break;
                 case ImageViewItemState.Loading:
                     if (LoadingImage != null)
                     {
-                        g.DrawImage(LoadingImage, new Rectangle(this.Width / 2 - LoadingImage.Width / 2, this.Height / 2 - LoadingImage.Height / 2, LoadingImage.Width, LoadingImage.Height));
+                        g.DrawImage(LoadingImage, new Rectangle(rect.Width / 2 - LoadingImage.Width / 2, rect.Height / 2 - LoadingImage.Height / 2, LoadingImage.Width, LoadingImage.Height));
                     }
                     break;
                 default:
@@ -871,9 +880,9 @@ namespace PictureViewer
                     // 全て表示の時
                     if (this._locationMode == EnumLocationMode.Fit)
                     {
-                        Point p = new Point(this.Width / 2 - Image.Width / 2, this.Height / 2 - Image.Height / 2);
-                        double scaleW = ((double)this.Width / (double)Image.Width);
-                        double scaleH = ((double)this.Height / (double)Image.Height);
+                        Point p = new Point(rect.Width / 2 - Image.Width / 2, rect.Height / 2 - Image.Height / 2);
+                        double scaleW = ((double)rect.Width / (double)Image.Width);
+                        double scaleH = ((double)rect.Height / (double)Image.Height);
                         this._imagePosition = p;
                         this._imageScale = (scaleW < scaleH) ? scaleW : scaleH;
                         this._imageAngle = 0;
@@ -889,7 +898,8 @@ namespace PictureViewer
                     mtrx.Translate(-(float)Image.Width / 2, -(float)Image.Height / 2);
                     g.Transform = mtrx;
                     g.DrawImage(Image, new Rectangle(0, 0, Image.Width, Image.Height));
-                    g.Transform = new System.Drawing.Drawing2D.Matrix();
+                    g.ResetTransform();
+                    mtrx.Dispose();
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.Default;
                     break;
             }
@@ -933,7 +943,7 @@ namespace PictureViewer
         {
             using (Image bmp = CreateImage(inWidth, inHeight))
             {
-                bmp.Save(inPath, inImageFormat);
+                if (bmp != null) bmp.Save(inPath, inImageFormat);
             }
         }
         
@@ -1020,7 +1030,7 @@ namespace PictureViewer
         public void AddRangeUrlList(IEnumerable<string> collection)
         {
             this._urlList.AddRange(collection);
-            if (this.LoadIndex < 0) this.LoadIndex = 0;
+            if (this.LoadIndex < 0 && this._urlList.Count > 0) this.LoadIndex = 0;
             if (this._urlListChangedEvent != null) this._urlListChangedEvent(this, new EventArgs());
         }
 

@@ -574,7 +574,7 @@ namespace PictureViewer
 		{
 			get
 			{
-				int widthCount = ClientSize.Width / ThumbnailWidth;
+				int widthCount = (ClientSize.Width - (vScrollBar1.Visible ? vScrollBar1.Width : 0)) / ThumbnailWidth;
 				if(widthCount == 0) return 1;
 				return widthCount;
 			}
@@ -837,6 +837,8 @@ namespace PictureViewer
 							g.DrawImage(item.Image,new Rectangle(0,0,item.Image.Width,item.Image.Height));
 
 							g.Transform = oldMatrix;
+							m.Dispose();
+							oldMatrix.Dispose();
 						}
 
 						// 名称
@@ -849,6 +851,7 @@ namespace PictureViewer
 						firstViewIndex++;
 					}
 				}
+			drawFormat.Dispose();
 		}
 		
 		/// <summary>
@@ -1002,8 +1005,8 @@ namespace PictureViewer
 				{
 					_keepTime = System.Environment.TickCount;
 
-					Rectangle topRect = new Rectangle(Left,Top,Width,20);
-					Rectangle bottomRect = new Rectangle(Left,Top + Height - 20,Width,20);
+					Rectangle topRect = new Rectangle(0,0,Width,20);
+					Rectangle bottomRect = new Rectangle(0,Height - 20,Width,20);
 					if(topRect.Contains(_previousPoint) && vScrollBar1.Visible)
 					{
 						int value = vScrollBar1.Value - vScrollBar1.SmallChange;

@@ -89,6 +89,10 @@ namespace AmazonCheck.Tests
                 Assert.Equal(urls[0], viewer.Url);
                 tools.Items["toolStripButton_Back"].PerformClick();
                 Assert.Equal(urls[1], viewer.Url);
+
+                viewer.ClearUrlList();
+                viewer.AddRangeUrlList(new string[0]);
+                Assert.Null(viewer.Url);
             }
         }
 

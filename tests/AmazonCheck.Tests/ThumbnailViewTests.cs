@@ -50,6 +50,10 @@ namespace AmazonCheck.Tests
                 ScrollBar bar = view.Controls.OfType<VScrollBar>().Single();
                 bar.Value = bar.Maximum - bar.LargeChange + 1;
                 Assert.Equal(18, view.PointToIndex(new Point(0, view.ClientSize.Height - 1)));
+
+                // the columns leave room for the scroll bar: at 210 wide one column of 100 fits beside it
+                view.Width = 210;
+                Assert.Equal(-1, view.PointToIndex(new Point(150, 0)));
             }
         }
     }
