@@ -526,7 +526,7 @@ namespace AmazonCheck
             {
                 XmlSerializer x = new XmlSerializer(new AmazonCheckOption().GetType());
                 byte[] buff;
-                using (FileStream fs = new FileStream(path, FileMode.Open))
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     if (fs.Length > int.MaxValue)
                     {

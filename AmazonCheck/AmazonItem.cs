@@ -684,15 +684,17 @@ namespace AmazonCheck
 				{
 					if (value.ImageSets != null)
 					{
+						bool hasThumbnail = false;
 						foreach (Amazon.ItemImageSets itemImageSets in value.ImageSets)
 						{
-							if (itemImageSets.ImageSet != null)
+							if (itemImageSets.ImageSet != null && !hasThumbnail)
 							{
 								foreach (Amazon.ImageSet imageSet in itemImageSets.ImageSet)
 								{
 									if (imageSet.SmallImage != null)
 									{
 										Thumbnail = imageSet.SmallImage.URL;
+										hasThumbnail = true;
 										break;
 									}
 								}

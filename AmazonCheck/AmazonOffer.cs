@@ -243,6 +243,7 @@ namespace AmazonCheck
                 {
                     Name = offer.Merchant.Name;
                     MerchantId = offer.Merchant.MerchantId;
+                    SellerId = null;
                     if (offer.Merchant.AverageFeedbackRatingSpecified)
                     {
                         AverageFeedbackRating = offer.Merchant.AverageFeedbackRating;
@@ -265,6 +266,7 @@ namespace AmazonCheck
                 {
                     Name = offer.Seller.Nickname;
                     SellerId = offer.Seller.SellerId;
+                    MerchantId = null;
                     if (offer.Seller.AverageFeedbackRatingSpecified)
                     {
                         AverageFeedbackRating = offer.Seller.AverageFeedbackRating;

@@ -97,7 +97,8 @@ namespace AmazonCheck
                     delegate
                     {
                         bool isRequestCancel = !ContainsRequestQueue(e.Key);
-                        endMessage = e.CallBack.DynamicInvoke(response, e.AwsMethodArgs, e.CallBackArgs) as string;
+                        if (e.CallBack != null)
+                            endMessage = e.CallBack.DynamicInvoke(response, e.AwsMethodArgs, e.CallBackArgs) as string;
                         if (isRequestCancel && IsCurrentRequestNextCancel())
                         {
                             CancelRequest(e.Key);

@@ -278,7 +278,7 @@ namespace AmazonCheck
 
 		protected virtual void Dispose(bool disposing)
 		{
-			if (!_disposed)
+			if (!_disposed && disposing)
 			{
 				this.Close();
 				_disposed = true;

@@ -23,14 +23,14 @@ namespace AmazonCheck
                 if (!list.ContainsKey(index))
                 {
                     list.Add(index, value);
-                    CallPropertyChangedEvent(index);
+                    CallPropertyChangedEvent("Value");
                 }
                 else
                 {
                     if (list[index] != value)
                     {
                         list[index] = value;
-                        CallPropertyChangedEvent(index);
+                        CallPropertyChangedEvent("Value");
                     }
                 }
             }

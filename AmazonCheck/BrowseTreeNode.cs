@@ -162,7 +162,7 @@ namespace AmazonCheck
             }
             foreach (AmazonCheck.Amazon.BrowseNodes bNodes in response.BrowseNodes)
             {
-                if (bNodes.Request.Errors != null)
+                if (bNodes != null && bNodes.Request.Errors != null)
                 {
                     throw new AWSException(bNodes.Request.Errors[0]);
                 }

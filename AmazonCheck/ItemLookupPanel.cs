@@ -583,15 +583,15 @@ namespace AmazonCheck
                 {
                     dataGridView_Data.Rows.Add(new string[] { "長さ", string.Format("{0} {1}", item.ItemAttributes.PackageDimensions.Length.Value, item.ItemAttributes.PackageDimensions.Length.Units) });
                 }
+            }
 
-                if (item.Tracks != null)
+            if (item.Tracks != null)
+            {
+                foreach (TracksDisc d in item.Tracks)
                 {
-                    foreach (TracksDisc d in item.Tracks)
+                    foreach (TracksDiscTrack t in d.Track)
                     {
-                        foreach (TracksDiscTrack t in d.Track)
-                        {
-                            dataGridView_Data.Rows.Add(new string[] { string.Format("ディスク{0},Track{1}", d.Number, t.Number), t.Value });
-                        }
+                        dataGridView_Data.Rows.Add(new string[] { string.Format("ディスク{0},Track{1}", d.Number, t.Number), t.Value });
                     }
                 }
             }

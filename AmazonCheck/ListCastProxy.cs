@@ -88,6 +88,7 @@ namespace AmazonCheck
 
         public bool Remove(TYPE item)
         {
+            if (!Contains(item)) return false;
             try
             {
                 mList.Remove(mDeCastDelegate(item));
@@ -117,7 +118,7 @@ namespace AmazonCheck
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return mList.GetEnumerator();
+            return GetEnumerator();
         }
 
         #endregion

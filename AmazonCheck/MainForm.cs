@@ -2271,6 +2271,7 @@ namespace AmazonCheck
         {
             VersionDialog dlg = new VersionDialog();
             dlg.ShowDialog(this);
+            dlg.Dispose();
         }
 
         private void toolStripMenuItem_VisibleIgnore_Click(object sender, EventArgs e)
@@ -3279,6 +3280,8 @@ namespace AmazonCheck
             g.Transform = afMatrix;
             g.DrawImage(image, new Rectangle(0, 0, image.Size.Width, image.Size.Height));
             g.Transform = retMatrix;
+            afMatrix.Dispose();
+            retMatrix.Dispose();
 
         }
 
@@ -3427,6 +3430,7 @@ namespace AmazonCheck
                     if (ri.LastUpdate == DateTime.MinValue)
                     {
                         MessageBox.Show("最低一回の検索を実行しないと新作チェックは出来ません｡", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
                     }
                 }
                 this.SelectRequest.UpdateCheck(_rootRequest.NewReleaseFolder);

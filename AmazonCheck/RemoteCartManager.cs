@@ -528,6 +528,7 @@ namespace AmazonCheck
                                 {
                                     if(_requestQueue.Count > 0)
                                         _requestQueue.RemoveAt(0);
+                                    Sync(inThread);
                                 }
                             } break;
                         case RequestType.Modify:
@@ -542,6 +543,7 @@ namespace AmazonCheck
                                 {
                                     if (_requestQueue.Count > 0)
                                         _requestQueue.RemoveAt(0);
+                                    Sync(inThread);
                                 }
                             } break;
                         case RequestType.Clear:

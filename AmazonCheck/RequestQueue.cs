@@ -95,7 +95,8 @@ namespace AmazonCheck
         {
             get
             {
-                return (_currentThread != null && _currentThread.IsAlive);
+                RequestThread currentThread = _currentThread;
+                return (currentThread != null && currentThread.IsAlive);
             }
         }
         /// <summary>
@@ -104,9 +105,10 @@ namespace AmazonCheck
         /// <param name="time"></param>
         public bool Join(int time)
         {
-            if (IsAlive)
+            RequestThread currentThread = _currentThread;
+            if (currentThread != null && currentThread.IsAlive)
             {
-                return _currentThread.Join(time);
+                return currentThread.Join(time);
             }
             return true;
         }
@@ -190,7 +192,8 @@ namespace AmazonCheck
         /// <returns></returns>
         public bool IsCurrentRequestNextCancel()
         {
-            return (_currentThread != null && _currentThread.IsAlive && _currentThread.NextCancel);
+            RequestThread currentThread = _currentThread;
+            return (currentThread != null && currentThread.IsAlive && currentThread.NextCancel);
         }
         /// <summary>
         /// リクエストキューにリクエストがあるかどうか
@@ -200,7 +203,8 @@ namespace AmazonCheck
         /// <returns></returns>
         public bool ContainsRequest(Object key)
         {
-            if (_currentThread != null && _currentThread.Key == key)
+            RequestThread currentThread = _currentThread;
+            if (currentThread != null && currentThread.Key == key)
             {
                 return true;
             }
@@ -213,8 +217,11 @@ namespace AmazonCheck
         /// <returns></returns>
         public bool ContainsRequestQueue(Object key)
         {
-            Int32 index = _requestThreadQueue.FindIndex(v => v.Key == key);
-            return (index >= 0);
+            lock (this)
+            {
+                Int32 index = _requestThreadQueue.FindIndex(v => v.Key == key);
+                return (index >= 0);
+            }
         }
         /// <summary>
         /// リクエストを実行する

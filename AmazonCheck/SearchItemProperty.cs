@@ -298,7 +298,7 @@ namespace AmazonCheck {
 					if( !breakFlag && page < int.Parse( items.TotalPages ) ) {
 						itemSearch.Request[0].ItemPage = string.Format( "{0}", ++page );
 						AmazonSearchManager.Instance.ItemSearchRequest( itemSearch.Request[0], ItemSearchCompleteUpdateCheck, new object[] { newArrivals, newReleaseFolder }, this );
-						return string.Format( "｢{0}｣についての新作チェックをしています｡{1}件中{2}件目まで取得しました。", name, items.TotalResults, AmazonItemList.Count );
+						return string.Format( "｢{0}｣についての新作チェックをしています｡{1}件中{2}件目まで取得しました。", name, items.TotalResults, newArrivals.Count );
 					}
 				}
 				for( int i = newArrivals.Count;i!=0;--i ) {

@@ -132,7 +132,8 @@ namespace AmazonCheck
             switch (m.Msg)
             {
             case WM_ENDSESSION:
-                Close();
+                if (m.WParam != IntPtr.Zero)
+                    Close();
                 break;
             }
             base.WndProc(ref m);

@@ -51,7 +51,7 @@ namespace AmazonCheck {
 		public static XMLSerializable Load( string path, XMLCreateHandler handler ){
 			try{
 				byte[] data;
-				using( FileStream fileStream = new FileStream( path, FileMode.Open ) ){
+				using( FileStream fileStream = new FileStream( path, FileMode.Open, FileAccess.Read ) ){
 					//32bit で扱えないデータサイズのときはエラーにする
 					if( fileStream.Length > int.MaxValue ){
 						throw new FileSizeException();

@@ -106,6 +106,31 @@ namespace AmazonCheck.Tests
             Assert.Equal(cartId, cart.CartId);
             Assert.Equal(2, cart.AmazonItemList.Count(i => i.Asin == "4873113059"));
             Assert.Equal("￥ 6,360", cart.Price);
+
+            // Removing an item that is not in the cart, while a request is under way, drops only that removal.
+            AmazonItemBase third = IsbnSearch("9784334001032").AmazonItemList[0];
+            RunRequests(cart, () => { cart.Add(second.Id); cart.Remove(third.Id); cart.Add(third.Id); });
+            Assert.Equal(2, cart.AmazonItemList.Count(i => i.Asin == "4101010021"));
+            Assert.Single(cart.AmazonItemList, i => i.Asin == "4334001033");
+        }
+
+        // A request without a completion handler only runs, and ends without a message.
+        [Fact]
+        public void RequestWithoutHandlerEndsQuietly()
+        {
+            object key = new object();
+            List<string> messages = RunRequests(key, () => AmazonSearchManager.Instance.ItemLookupRequest("4101010013", new string[] { "Small" }, null, null, key));
+            Assert.Equal(new string[] { null }, messages);
+        }
+
+        // An item without a small image of its own takes the first small image of its image sets as thumbnail.
+        [Fact]
+        public void ThumbnailIsTheFirstSmallImageOfTheImageSets()
+        {
+            Amazon.Item item = new Amazon.Item { ASIN = "THUMBNAIL1", ItemAttributes = new Amazon.ItemAttributes { Title = "t" } };
+            item.ImageSets = new[] { "first", "second" }.Select(url => new Amazon.ItemImageSets
+                { ImageSet = new[] { new Amazon.ImageSet { SmallImage = new Amazon.Image { URL = url } } } }).ToArray();
+            Assert.Equal("first", ItemRoot.AddAmazonItem(item).Thumbnail);
         }
 
         static SearchItemProperty IsbnSearch(string isbn)

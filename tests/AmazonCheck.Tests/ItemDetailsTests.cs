@@ -25,6 +25,10 @@ namespace AmazonCheck.Tests
                 Assert.Equal("吾輩は猫である", rows["タイトル"]);
                 Assert.Equal("夏目漱石", rows["著作者"]);
                 Assert.Equal("9784101010014", rows["ISBN-13"]);
+
+                // A CD's track list shows without package dimensions
+                LookUp(panel, "B0012ABC01");
+                Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == "ディスク1,Track1" && (string)r.Cells[1].Value == "青い空");
             }
         }
 
@@ -66,6 +70,16 @@ namespace AmazonCheck.Tests
                 Assert.Equal(11, grid.Rows.Count);
                 Assert.Contains("表示制限", messages.Last());
             }
+        }
+
+        // An offer set again, from a merchant after a seller, keeps only the merchant's id (the cart adds it by Id).
+        [Fact]
+        public void OfferSetAgainKeepsOnlyItsOwnSellerOrMerchant()
+        {
+            AmazonOffer offer = new AmazonOffer("4101010013", new Amazon.Offer { Seller = new Amazon.Seller { SellerId = "S1" } });
+            offer.Offer = new Amazon.Offer { Merchant = new Amazon.Merchant { MerchantId = "M1" } };
+            Assert.Null(offer.Id[AmazonIdType.SellerId]);
+            Assert.Equal("M1", offer.Id[AmazonIdType.MerchantId]);
         }
 
         // Image tab: the PictureViewer gets all the item's images; next and previous go round them.

@@ -45,7 +45,11 @@ namespace AmazonCheck.Tests
             root.Save(path);
             try
             {
-                Assert.Equal(Describe(root), LoadInRestartedProgram(path));
+                // another program may be reading the file
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    Assert.Equal(Describe(root), LoadInRestartedProgram(path));
+                }
             }
             finally
             {

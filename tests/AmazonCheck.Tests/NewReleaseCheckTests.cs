@@ -34,6 +34,16 @@ namespace AmazonCheck.Tests
             Assert.False(root.NewReleaseFolder.Looked);
             Assert.Equal(3, announced.Count);
             Assert.Contains("小説:" + search.AmazonItemList[0].Title, announced);
+
+            // Ten new books take the check to a second page; the first page's message counts the ten fetched.
+            for (int i = 0; i != 10; i++)
+            {
+                search.RemoveAt(0);
+            }
+            messages = ServiceRequests.Run(() => request.UpdateCheck(root.NewReleaseFolder), search);
+            Assert.Equal(2, messages.Count);
+            Assert.Contains("11件中10件目", messages[0]);
+            Assert.Contains("10個の新作", messages[1]);
         }
 
         // The timer's rule: the request's flag, else the option's default; never when disabled; not before the

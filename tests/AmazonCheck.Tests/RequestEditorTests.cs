@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using AmazonCheck.Amazon;
 using Xunit;
@@ -66,6 +67,22 @@ namespace AmazonCheck.Tests
                 Assert.False(field.IsDisposed);
                 Assert.Equal("Abbey Road", field.Text);
             }
+        }
+
+        // 項目は BindingProxy で条件に結び付く: 値を入れると Value の変更を知らせる
+        [Fact]
+        public void BindingProxyAnnouncesASetValueAsValue()
+        {
+            Dictionary<string, string> requestData = new Dictionary<string, string>();
+            List<string> changed = new List<string>();
+            using (RequestEditor editor = new RequestEditor())
+            {
+                BindingProxy proxy = new BindingProxy(requestData, "Keywords", editor);
+                proxy.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+                proxy.Value = "Abbey Road";
+            }
+            Assert.Equal("Abbey Road", requestData["Keywords"]);
+            Assert.Equal(new[] { "Value" }, changed);
         }
     }
 }
