@@ -766,8 +766,11 @@ namespace PictureViewer
         {
             Image i = CreateImage(this.Width, this.Height);
 
-            if (i != null) System.Windows.Forms.Clipboard.SetDataObject(i, true);
-            if (i != null) i.Dispose();
+            if (i != null)
+            {
+                System.Windows.Forms.Clipboard.SetDataObject(i, true);
+                i.Dispose();
+            }
         }
 
         /// <summary>
