@@ -300,7 +300,7 @@ namespace DragbleTreeView
         {
             string iname = name;
             int cnt = 1;
-            string text = iname.Replace("{", "{{").Replace("}", "}}") + "({0})";
+            string text = (iname ?? "").Replace("{", "{{").Replace("}", "}}") + "({0})";
 
             int i = 0;
             while (nodes.Count != i)

@@ -23,5 +23,25 @@ namespace AmazonCheck.Tests
             tree.AddNode(tree.Nodes, new TreeNode("{新規}"));
             Assert.Equal("{新規}(1)", tree.Nodes[4].Text);
         }
+
+        // A rename in the tree: a cancelled or unchanged one comes with a null Label and keeps the name; a sibling's name is refused.
+        [Fact]
+        public void RenameKeepsACancelledNameAndRefusesASiblingsName()
+        {
+            DragbleTreeView.DragbleTreeView tree = new DragbleTreeView.DragbleTreeView();
+            tree.IsOverlapNodeName = false;
+            tree.AddNode(tree.Nodes, new TreeNode("新規"));
+            tree.AddNode(tree.Nodes, new TreeNode("古い"));
+            System.Reflection.MethodInfo afterLabelEdit = typeof(TreeView).GetMethod("OnAfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+            NodeLabelEditEventArgs cancelled = new NodeLabelEditEventArgs(tree.Nodes[1], null);
+            afterLabelEdit.Invoke(tree, new object[] { cancelled });
+            Assert.False(cancelled.CancelEdit);
+            Assert.Equal("古い", tree.Nodes[1].Text);
+
+            // AfterLabelEdit refuses a rename whose answer differs from the label; the node itself is not counted
+            Assert.Equal("新規(1)", DragbleTreeView.DragbleTreeView.CreateNodeName(tree.Nodes, "新規", tree.Nodes[1]));
+            Assert.Equal("新規", DragbleTreeView.DragbleTreeView.CreateNodeName(tree.Nodes, "新規", tree.Nodes[0]));
+        }
     }
 }
